@@ -242,6 +242,7 @@ namespace Papyrus
 					_particleGenerator[i].Update( gameTime, _transfertLuciole[i].Position );
 				}
 			}
+			base.Update( gameTime );
 		}
 
 		public override void Draw( SpriteBatch spriteBatch )

@@ -81,6 +81,11 @@ namespace Papyrus
             Add(special);
             Add(pause);
             Add(reset);
+            Add(inventory);
+            Add(cameraUp);
+            Add(cameraDown);
+            Add(cameraLeft);
+            Add(cameraRight);
         }
     }
 }

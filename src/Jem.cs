@@ -2,6 +2,7 @@ using System;
 using Glyph;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Papyrus.ParticuleEngine;
 
 namespace Papyrus
 {

@@ -158,7 +158,10 @@ namespace Papyrus
 				textReader = new StreamReader(Microsoft.Xna.Framework.TitleContainer.OpenStream(path));
 			}
 			XmlSerializer XMLSerializer = new XmlSerializer(typeof(NiveauReel));
-			NiveauReel level = (NiveauReel)XMLSerializer.Deserialize(((StreamReader)textReader).BaseStream);
+			NiveauReel level;
+			// Closed even when a grid level is refused here, so the editor can save over the file.
+			using (textReader)
+				level = (NiveauReel)XMLSerializer.Deserialize(((StreamReader)textReader).BaseStream);
 			textReader.Close();
 			
 			return level;

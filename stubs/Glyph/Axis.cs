@@ -1,0 +1,9 @@
+// Stand-in for the Glyph engine: the two screen axes.
+namespace Glyph
+{
+    public enum Axis
+    {
+        X,
+        Y
+    }
+}
