@@ -142,11 +142,14 @@ namespace Papyrus.Editeur
         }
 
         /// <summary>
-        /// Ouvre dans la fenêtre de son genre le niveau path.lvl, avec son script path.script.
+        /// Ouvre dans la fenêtre de son genre le niveau path.lvl, avec son script path.script (vide
+        /// s'il n'y en a pas encore à côté du niveau).
         /// </summary>
         public void LoadLevel(string path)
         {
             FileName = path;
+            if (!File.Exists(path + FileExtention.Script))
+                File.WriteAllText(path + FileExtention.Script, "triggerlist\nend\n\nfunction init\nend\n");
             Form form = Fenetre(Niveau.LoadData(path + FileExtention.Level) is NiveauPara);
             if (form != _form)
             {

@@ -12,7 +12,7 @@ namespace Glyph
         int _frame;
 
         [XmlIgnore]
-        public Dictionary<string, Animation> Animations { get; } = new Dictionary<string, Animation>();
+        public AnimationCollection Animations { get; } = new AnimationCollection();
 
         // Switching to another name restarts that animation; the same name, or one never added, changes nothing else.
         [XmlIgnore]
@@ -91,5 +91,11 @@ namespace Glyph
                 _frame = animation.Frame;
             }
         }
+    }
+
+    // Animations by name; a name never added (such as the none a sprite starts with) reads as a still, ended animation.
+    public class AnimationCollection : Dictionary<string, Animation>
+    {
+        public new Animation this[string name] => TryGetValue(name, out var animation) ? animation : new Animation(0);
     }
 }

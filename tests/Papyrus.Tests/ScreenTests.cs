@@ -1,0 +1,201 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Glyph;
+using Xunit;
+
+namespace Papyrus.Tests
+{
+    /// <summary>
+    /// The screen flows, run frame by frame (60 per second) by the game as Papyrus.cs builds it, with keys
+    /// pressed on its window.
+    /// </summary>
+    public class ScreenTests : IDisposable
+    {
+        private readonly global::Papyrus.Papyrus _game;
+        private readonly Form _form;
+
+        public ScreenTests()
+        {
+            _game = new global::Papyrus.Papyrus(new string[0]);
+            _form = (Form)Control.FromHandle(_game.Window.Handle);
+        }
+
+        public void Dispose()
+        {
+            _game.Dispose();
+        }
+
+        private void Start(SessionState state)
+        {
+            SessionManager.State = state;
+            _game.Step();
+        }
+
+        /// <summary>
+        /// Presses the key on the game window for one frame, then releases it.
+        /// </summary>
+        private void Press(Keys key)
+        {
+            Raise("OnKeyDown", key);
+            _game.Step();
+            Raise("OnKeyUp", key);
+            _game.Step();
+        }
+
+        private void Raise(string handler, Keys key)
+        {
+            Raise(_form, handler, new KeyEventArgs(key));
+        }
+
+        /// <summary>
+        /// Holds the key down on the game window for the frames, then releases it.
+        /// </summary>
+        private void Hold(Keys key, int frames)
+        {
+            Raise("OnKeyDown", key);
+            _game.Step(frames);
+            Raise("OnKeyUp", key);
+            _game.Step();
+        }
+
+        /// <summary>
+        /// Raises a key or mouse event on the window, the path a real one takes.
+        /// </summary>
+        internal static void Raise(Form form, string handler, EventArgs args)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { args });
+        }
+
+        [Fact]
+        public void LogoMovesToThePadScreenOnceItsFadesHaveRun()
+        {
+            _game.Step(200);
+            Assert.Equal(SessionState.Logo, SessionManager.State);
+
+            _game.Step(200);
+            Assert.Equal(SessionState.Pad, SessionManager.State);
+        }
+
+        [Fact]
+        public void PadScreenGoesHomeOnAKeyAfterItsFadeIn()
+        {
+            Start(SessionState.Pad);
+            Press(Keys.Enter);
+            _game.Step(200);
+            Assert.Equal(SessionState.Pad, SessionManager.State);
+
+            Press(Keys.Enter);
+            _game.Step(130);
+            Assert.Equal(SessionState.Home, SessionManager.State);
+        }
+
+        [Fact]
+        public void HomeStartsItsThemeThenLaunchesTheIntro()
+        {
+            Start(SessionState.Home);
+            _game.Step(300);
+            Assert.Equal("Lonely Tandem", AudioManager.ActualSong);
+
+            Press(Keys.Enter);
+            _game.Step(140);
+            Assert.Equal(SessionState.Intro, SessionManager.State);
+            Assert.Equal("", AudioManager.ActualSong);
+        }
+
+        [Fact]
+        public void HomeExitClosesTheWindow()
+        {
+            Start(SessionState.Home);
+            Press(Keys.Escape);
+            Assert.True(_form.IsDisposed);
+        }
+
+        [Fact]
+        public void IntroReachesTheGameAfterItsThreeLines()
+        {
+            Start(SessionState.Intro);
+            for (var i = 0; i < 3; i++)
+            {
+                _game.Step(130);
+                Press(Keys.Enter);
+            }
+            _game.Step(130);
+            Assert.Equal(SessionState.Game, SessionManager.State);
+        }
+
+        [Fact]
+        public void PauseMenuBackHomeConfirmationReturnsHome()
+        {
+            Start(SessionState.Game);
+            Press(Keys.Escape);
+            Assert.False(_game.Jeu.Actif);
+
+            Press(Keys.Down);
+            Press(Keys.Down);
+            Press(Keys.Enter);
+            Press(Keys.Up);
+            Press(Keys.Enter);
+            Assert.Equal(SessionState.Home, SessionManager.State);
+        }
+
+        [Fact]
+        public void PlayerWalksRightOnTheStartLevel()
+        {
+            Start(SessionState.Game);
+            _game.Step(60);
+            float x = _game.Jeu.Joueur.Position.X;
+
+            Hold(Keys.D, 30);
+            Assert.True(_game.Jeu.Joueur.Position.X > x + 100);
+            Assert.True(_game.Jeu.Joueur.OnGround);
+        }
+
+        [Fact]
+        public void HoldingResetForThreeSecondsRestartsTheLevel()
+        {
+            Start(SessionState.Game);
+            _game.Step(60);
+            float start = _game.Jeu.Joueur.Position.X;
+            Hold(Keys.D, 60);
+            float moved = _game.Jeu.Joueur.Position.X;
+
+            Hold(Keys.Menu, 120);
+            Assert.Equal(moved, _game.Jeu.Joueur.Position.X);
+
+            Hold(Keys.Menu, 190);
+            Assert.Equal(start, _game.Jeu.Joueur.Position.X);
+        }
+
+        [Fact]
+        public void InventoryOpensOnItsAction()
+        {
+            Start(SessionState.Game);
+            _game.Step(60);
+
+            Press(Keys.ShiftKey);
+            Assert.True(((Jumelle)_game.Jeu.Joueur).Inventaire.Actif);
+        }
+
+        [Fact]
+        public void DemoEndLeadsThroughTheEndingBackHome()
+        {
+            Start(SessionState.Game);
+            string path = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(path + FileExtention.Script, "function init\ndemo_end\nend\n");
+            _game.Jeu.ScriptPath = path;
+            _game.Jeu.ResetLevel();
+            _game.Step();
+            Assert.Equal(SessionState.End, SessionManager.State);
+
+            for (var i = 0; i < 5; i++)
+            {
+                _game.Step(200);
+                Press(Keys.Enter);
+            }
+            _game.Step(200);
+            Assert.Equal(SessionState.Home, SessionManager.State);
+        }
+    }
+}
