@@ -81,11 +81,14 @@ namespace Glyph
                     lag = TimeSpan.FromTicks(FrameTime.Ticks * 5);
                 if (lag < FrameTime)
                     return;
+                // Every step is updated, but a late tick draws only once.
                 for (; lag >= FrameTime && !_form.IsDisposed; lag -= FrameTime)
-                    Frame();
-                if (!_form.IsDisposed)
-                    using (var g = _form.CreateGraphics())
-                        g.DrawImageUnscaled(GraphicsDevice.BackBuffer, 0, 0);
+                    Update(NextGameTime());
+                if (_form.IsDisposed)
+                    return;
+                Render();
+                using (var g = _form.CreateGraphics())
+                    g.DrawImageUnscaled(GraphicsDevice.BackBuffer, 0, 0);
             }
         }
 
@@ -115,10 +118,15 @@ namespace Glyph
 
         void Frame()
         {
+            Update(NextGameTime());
+            Render();
+        }
+
+        GameTime NextGameTime()
+        {
             var gameTime = new GameTime(_total, FrameTime);
             _total += FrameTime;
-            Update(gameTime);
-            Draw(gameTime);
+            return gameTime;
         }
 
         protected virtual void Initialize()
@@ -146,7 +154,7 @@ namespace Glyph
         {
         }
 
-        void Draw(GameTime gameTime)
+        void Render()
         {
             GraphicsDevice.SetRenderTarget(null);
             Resolution.BeginDraw();

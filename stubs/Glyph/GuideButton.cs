@@ -12,6 +12,7 @@ namespace Glyph
         Texture2D _padIcon;
         SpriteFont _font;
         bool _pad;
+        bool _shown;
 
         // clickable: a click on the prompt raises Activated.
         public GuideButton(string actionButtonName, bool clickable)
@@ -63,9 +64,16 @@ namespace Glyph
                 Activated?.Invoke(this, EventArgs.Empty);
         }
 
+        // Draw shows the prompt as Display stood at this update, even if the caller turns it off afterwards.
+        public override void Update(GameTime gameTime)
+        {
+            base.Update(gameTime);
+            _shown = Display;
+        }
+
         public override void Draw(SpriteBatch spriteBatch)
         {
-            if (!Display || Texture == null)
+            if (!_shown || Texture == null)
                 return;
             base.Draw(spriteBatch);
             if (DisplayKeyText && !_pad && KeyName != "")

@@ -161,6 +161,48 @@ namespace Papyrus.Tests
         }
 
         [Fact]
+        public void PlayerCrossingAnEmptyDrainLeavesOneEnergyInIt()
+        {
+            // Zone x 400 to 1300, y 500 to 900, over the walking player's centre.
+            NiveauPara level = Flat(100, 400, l =>
+            {
+                var drainage = new Drainage();
+                drainage.Initialize(8, 5, 4, Drainage.DrainageType.Jumelle);
+                l.Drainages.Add(drainage);
+            });
+            _game.Step(30);
+            WalkTo(1400);
+            _game.Step(90);
+
+            Assert.Equal(Jumelle.EnergieMax - 1, Joueur.StockEnergie.Count);
+            Assert.True(level.Drainages[0].Energie);
+        }
+
+        [Fact]
+        public void ActiveTuningForkDrawsTheAIUntilItStops()
+        {
+            // Fork on cell 12 of row 8.
+            NiveauPara level = Flat(100, 400, l =>
+            {
+                var diapason = new Diapason();
+                diapason.Initialize(12, 8);
+                l.Diapasons.Add(diapason);
+            });
+            Jeu.AI.Enabled = true;
+            _game.Step(30);
+            float x = Jeu.AI.Center.X;
+
+            level.Diapasons[0].Input = true;
+            _game.Step(60);
+            Assert.Equal(ComportementTypeIA.Diapason, Jeu.AI.Comportement);
+            Assert.True(Jeu.AI.Center.X > x + 300);
+
+            level.Diapasons[0].Input = false;
+            _game.Step();
+            Assert.Equal(ComportementTypeIA.Attendre, Jeu.AI.Comportement);
+        }
+
+        [Fact]
         public void UsedFlowerPushesItsChannelOnlyOnThatFrame()
         {
             // An empty flower in cell 5 and a pillar on its channel 1; the player gives the flower an energy.

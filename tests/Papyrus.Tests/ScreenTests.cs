@@ -153,6 +153,49 @@ namespace Papyrus.Tests
         }
 
         [Fact]
+        public void MTogglesWalkingAndAJumpLandsBack()
+        {
+            Start(SessionState.Game);
+            _game.Step(60);
+            Joueur joueur = _game.Jeu.Joueur;
+            float x = joueur.Position.X;
+            int ground = joueur.Hitbox.Bottom;
+
+            // Walking covers 0.4 px per ms, running 0.9.
+            Press(Keys.M);
+            Hold(Keys.D, 30);
+            Assert.InRange(joueur.Position.X - x, 150, 250);
+
+            Raise("OnKeyDown", Keys.Space);
+            _game.Step(20);
+            Assert.True(joueur.Hitbox.Bottom < ground - 300);
+            Raise("OnKeyUp", Keys.Space);
+            _game.Step(70);
+            Assert.True(joueur.OnGround);
+            Assert.Equal(ground, joueur.Hitbox.Bottom);
+        }
+
+        [Fact]
+        public void JemsPowerCallsTheAIToTheMarkedCell()
+        {
+            Start(SessionState.Game);
+            _game.Step(60);
+            Hold(Keys.D, 30);
+            var jem = (Jem)_game.Jeu.Joueur;
+
+            Raise(_form, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            _game.Step();
+            Raise(_form, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            Assert.Equal(ComportementTypeIA.PouvoirJem, _game.Jeu.AI.Comportement);
+
+            // Once there, the AI bursts the bubble and follows the player again.
+            _game.Step(40);
+            Assert.Equal(jem.PouvoirCase, _game.Jeu.AI.PosPara);
+            Assert.False(jem.PouvoirActif);
+            Assert.Equal(ComportementTypeIA.Suivre, _game.Jeu.AI.Comportement);
+        }
+
+        [Fact]
         public void HoldingResetForThreeSecondsRestartsTheLevel()
         {
             Start(SessionState.Game);

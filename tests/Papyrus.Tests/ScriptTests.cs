@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -68,6 +69,44 @@ namespace Papyrus.Tests
 
             _game.Step(10);
             Assert.Single(Jeu.TextesFlottants);
+        }
+
+        [Fact]
+        public void ImageRunsItsCourseWhileAFadeHoldsTheScript()
+        {
+            // Both last 2 s: a 1 s fade in and out for the image, one 2 s fade from black.
+            Load("function init\nimage square,500,500,0\neffect_fondu_noir true\ntext Fin,0,0\nend\n");
+            _game.Step(60);
+            Assert.NotNull(Jeu.Effect);
+            Assert.Empty(Jeu.TextesFlottants);
+            Assert.False(Jeu.Level.AsNiveauPara.BackgroundImages[0].IsEnd);
+
+            _game.Step(65);
+            Assert.Null(Jeu.Effect);
+            Assert.Single(Jeu.TextesFlottants);
+            Assert.True(Jeu.Level.AsNiveauPara.BackgroundImages[0].IsEnd);
+        }
+
+        [Fact]
+        public void JumpHintShowsBesideThePlayerUntilThirdJump()
+        {
+            Load("function init\ntutorial_sauter\nend\n");
+            _game.Step();
+            Rectangle h = Jeu.Joueur.Hitbox;
+            Assert.True(Guide.Jump.Display);
+            Assert.InRange(Guide.Jump.Center.X, h.Right, h.Right + 200);
+            Assert.InRange(Guide.Jump.Center.Y, h.Top - 40, h.Top);
+
+            var form = (Form)Control.FromHandle(_game.Window.Handle);
+            for (var i = 0; i < 3; i++)
+            {
+                Assert.True(Guide.Jump.Display);
+                ScreenTests.Raise(form, "OnKeyDown", new KeyEventArgs(Keys.Space));
+                _game.Step();
+                ScreenTests.Raise(form, "OnKeyUp", new KeyEventArgs(Keys.Space));
+                _game.Step();
+            }
+            Assert.False(Guide.Jump.Display);
         }
 
         [Fact]
