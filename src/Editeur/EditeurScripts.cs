@@ -211,7 +211,7 @@ namespace Papyrus.Editeur
         {
             if (e.KeyCode == Keys.Return && textBox.SelectionLength != 0)
             {
-                e.Handled = true;
+                e.Handled = e.SuppressKeyPress = true;
                 // Return with a selection moves the caret past the suggestion instead of inserting
                 // a newline.
                 textBox.SelectionStart = textBox.SelectionStart + textBox.SelectionLength;
@@ -219,7 +219,7 @@ namespace Papyrus.Editeur
             }
             if (e.KeyCode == Keys.Down && textBox.SelectionLength != 0 && _possibility.Any())
             {
-                e.Handled = true;
+                e.Handled = e.SuppressKeyPress = true;
                 ++_idPossibility;
                 // Down wraps from the last suggestion back to the first.
                 if (_idPossibility >= _possibility.Count)
@@ -234,7 +234,7 @@ namespace Papyrus.Editeur
             }
             if (e.KeyCode == Keys.Up && textBox.SelectionLength != 0 && _possibility.Any())
             {
-                e.Handled = true;
+                e.Handled = e.SuppressKeyPress = true;
                 --_idPossibility;
                 // Up wraps from the first suggestion to the last.
                 if (_idPossibility < 0)

@@ -60,6 +60,7 @@ namespace Papyrus.Editeur
             // shows at once.
             level.Couches[_couche].Fonds[_objet].Position = new Vector2((float)PositionX.Value,(float)PositionY.Value);
             game.Couches[_couche].Fonds[_objet].Position = new Vector2((float)PositionX.Value,(float)PositionY.Value);
+            _editeur.IsSaved = false;
         }
 
         private void buttonAsset_Click(object sender, EventArgs e)
@@ -77,6 +78,7 @@ namespace Papyrus.Editeur
             string asset = fd.SafeFileName.Split('.')[0];
             level.Couches[_couche].Fonds[_objet].Asset = asset;
             game.Couches[_couche].Fonds[_objet].Asset = asset;
+            _editeur.IsSaved = false;
             // Content is reloaded only after the asset name is set on both levels.
             level.Couches[_couche].Fonds[_objet].LoadContent(_editeur.Ressources);
             game.Couches[_couche].Fonds[_objet].LoadContent(_editeur.Ressources);

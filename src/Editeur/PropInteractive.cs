@@ -67,6 +67,7 @@ namespace Papyrus.Editeur
                 objet.ActionName = ActionName.Text;
                 objet.TriggerName = TriggerName.Text;
             }
+            _editeur.IsSaved = false;
         }
 
         private void buttonAsset_Click(object sender, EventArgs e)
@@ -81,6 +82,7 @@ namespace Papyrus.Editeur
             string asset = fd.SafeFileName.Split('.')[0];
             level.Couches[_couche].Objects[_objet].Asset = asset;
             game.Couches[_couche].Objects[_objet].Asset = asset;
+            _editeur.IsSaved = false;
             level.Couches[_couche].Objects[_objet].LoadContent(_editeur.Ressources);
             game.Couches[_couche].Objects[_objet].LoadContent(_editeur.Ressources);
             RefreshElements();

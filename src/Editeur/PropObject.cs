@@ -60,6 +60,7 @@ namespace Papyrus.Editeur
 			// The edited copy and the running game copy are kept in step so the preview matches.
 			level.Couches[_couche].Decor[_objet].Position = new Vector2( (float)PositionX.Value, (float)PositionY.Value );
 			game.Couches[_couche].Decor[_objet].Position = new Vector2( (float)PositionX.Value, (float)PositionY.Value );
+			_editeur.IsSaved = false;
 		}
 
         private void buttonAsset_Click( object sender, System.EventArgs e )
@@ -79,6 +80,7 @@ namespace Papyrus.Editeur
             var name = open.SafeFileName.Split('.')[0];
             level.Couches[_couche].Decor[_objet].Asset = name;
             game.Couches[_couche].Decor[_objet].Asset = name;
+            _editeur.IsSaved = false;
 
             level.Couches[_couche].Decor[_objet].LoadContent( _editeur.Ressources );
             game.Couches[_couche].Decor[_objet].LoadContent( _editeur.Ressources );

@@ -61,6 +61,7 @@ namespace Papyrus.Editeur
                 surface.Position = new Vector2((float)PositionX.Value, (float)PositionY.Value);
                 surface.Size = new Vector2((float)SizeW.Value, (float)SizeH.Value);
             }
+            _editeur.IsSaved = false;
         }
 
         #region Liberation des ressources

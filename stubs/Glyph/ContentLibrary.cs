@@ -12,10 +12,11 @@ namespace Glyph
     /// </summary>
     public class ContentLibrary
     {
+        // texteFlottant is small enough for the intro and ending pages, and the ending's last screen, to fit the screen.
         static readonly Dictionary<string, float> FontSizes = new Dictionary<string, float>
         {
             { "menuPause", 40 }, { "menuPause2", 72 }, { "menuPause3", 28 },
-            { "texteFlottant", 48 }, { "actionInterObject", 30 }, { "statusDisplayText", 20 }
+            { "texteFlottant", 16 }, { "actionInterObject", 30 }, { "statusDisplayText", 20 }
         };
 
         readonly GraphicsDevice _device;

@@ -32,7 +32,7 @@ namespace Glyph
         [XmlIgnore]
         public Vector2 Direction { get; set; }
 
-        // Centre of the Hitbox, kept to the fraction of Position so that setting it reads back the same.
+        // Centre of the Hitbox in whole pixels, as Rectangle.Center, kept to the fraction of Position so that setting it reads back the same.
         [XmlIgnore]
         public Vector2 Center
         {
@@ -46,7 +46,7 @@ namespace Glyph
             {
                 Rectangle hitbox = Hitbox;
                 Vector2 position = Position;
-                return new Vector2(hitbox.X + hitbox.Width / 2f - (int)position.X, hitbox.Y + hitbox.Height / 2f - (int)position.Y);
+                return new Vector2(hitbox.X + hitbox.Width / 2 - (int)position.X, hitbox.Y + hitbox.Height / 2 - (int)position.Y);
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for XNA 4.0: Microsoft.Xna.Framework.Graphics, a plain renderer that draws with System.Drawing (outlines, render-target copies, text).
+// Stand-in for XNA 4.0: Microsoft.Xna.Framework.Graphics, a plain renderer that draws with System.Drawing (outlines, opaque images, render-target copies, text).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -117,11 +117,34 @@ namespace Microsoft.Xna.Framework.Graphics
         public int Height { get; }
         internal Rectangle Bounds => new Rectangle(0, 0, Width, Height);
 
-        // Only the image's size is kept: plain textures are drawn as outlines.
+        // The image drawn, or null for a texture drawn as its outline.
+        internal SD.Bitmap Bitmap { get; set; }
+
+        // An opaque image is kept and drawn as it is; of an image with transparency (a placeholder) only the size is kept.
         public static Texture2D FromStream(GraphicsDevice graphicsDevice, Stream stream)
         {
-            using (var image = SD.Image.FromStream(stream, false, false))
-                return new Texture2D(graphicsDevice, image.Width, image.Height);
+            using (var image = new SD.Bitmap(stream))
+            {
+                var texture = new Texture2D(graphicsDevice, image.Width, image.Height);
+                if (IsOpaque(image))
+                    texture.Bitmap = new SD.Bitmap(image);
+                return texture;
+            }
+        }
+
+        private static bool IsOpaque(SD.Bitmap image)
+        {
+            for (int y = 0; y < image.Height; y++)
+                for (int x = 0; x < image.Width; x++)
+                    if (image.GetPixel(x, y).A < 255)
+                        return false;
+            return true;
+        }
+
+        public override void Dispose()
+        {
+            Bitmap?.Dispose();
+            base.Dispose();
         }
     }
 
@@ -134,14 +157,6 @@ namespace Microsoft.Xna.Framework.Graphics
             : base(graphicsDevice, width, height)
         {
             Bitmap = new SD.Bitmap(width, height, PixelFormat.Format32bppArgb);
-        }
-
-        internal SD.Bitmap Bitmap { get; }
-
-        public override void Dispose()
-        {
-            Bitmap.Dispose();
-            base.Dispose();
         }
     }
 
@@ -269,7 +284,7 @@ namespace Microsoft.Xna.Framework.Graphics
             var destination = new SD.RectangleF(x * _matrix.M11 + _matrix.M41, y * _matrix.M22 + _matrix.M42,
                 width * _matrix.M11, height * _matrix.M22);
             SD.Graphics g = _device.Canvas;
-            if (texture is RenderTarget2D renderTarget)
+            if (texture.Bitmap != null)
             {
                 Rectangle source = sourceRectangle ?? texture.Bounds;
                 SD.Color tint = color.ToDrawing();
@@ -279,7 +294,7 @@ namespace Microsoft.Xna.Framework.Graphics
                     {
                         Matrix00 = tint.R / 255f, Matrix11 = tint.G / 255f, Matrix22 = tint.B / 255f, Matrix33 = tint.A / 255f
                     });
-                    g.DrawImage(renderTarget.Bitmap, SD.Rectangle.Round(destination), source.X, source.Y, source.Width, source.Height,
+                    g.DrawImage(texture.Bitmap, SD.Rectangle.Round(destination), source.X, source.Y, source.Width, source.Height,
                         SD.GraphicsUnit.Pixel, attributes);
                 }
             }

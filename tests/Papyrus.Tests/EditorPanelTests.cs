@@ -11,7 +11,7 @@ namespace Papyrus.Tests
     public class EditorPanelTests
     {
         [Fact]
-        public void SurfacePanelMovesTheSurfaceInBothLevels()
+        public void SurfacePanelMovesTheSurfaceInBothLevelsAndLeavesItUnsaved()
         {
             using (var papyrus = new Papyrus(new[] { "-editor" }))
             {
@@ -27,9 +27,14 @@ namespace Papyrus.Tests
                 var editeur = new EditeurReel(papyrus.Jeu, manager);
                 editeur.LoadLevel();
 
-                var panel = new PropSurface(editeur, 0, 0);
+                // The surface's row clicked in the Surfaces tab opens its panel.
+                ((TabControl)editeur.Controls.Find("tabControl", true)[0]).SelectedIndex = 3;
+                ScreenTests.Raise(editeur.Controls.Find("gridSurface", true)[0], "OnCellClick", new DataGridViewCellEventArgs(0, 0));
+                var panel = (PropSurface)editeur.Controls.Find("boxProp", true)[0].Controls[0];
                 ((NumericUpDown)panel.Controls["SizeW"]).Value = 300;
                 ((NumericUpDown)panel.Controls["PositionY"]).Value = 50;
+
+                Assert.False(editeur.IsSaved);
 
                 foreach (Niveau level in new[] { editeur.EditLevel, papyrus.Jeu.Level })
                 {

@@ -62,10 +62,10 @@ namespace Papyrus.Tests
         /// <summary>
         /// Raises a key or mouse event on the window, the path a real one takes.
         /// </summary>
-        internal static void Raise(Form form, string handler, EventArgs args)
+        internal static void Raise(Control control, string handler, EventArgs args)
         {
-            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { args });
+            control.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { args });
         }
 
         [Fact]

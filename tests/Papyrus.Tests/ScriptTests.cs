@@ -110,6 +110,18 @@ namespace Papyrus.Tests
         }
 
         [Fact]
+        public void PlayerMoveIsDoneOnceThePlayerStandsWhereItWasSent()
+        {
+            _game.Step(60);
+            Vector2 standing = Jeu.Joueur.Center;
+            Load("function init\ncontrol false\nplayer_move_set " + (standing.X + 100) + "," + standing.Y + "\ntext Fin,0,0\nend\n");
+            _game.Step(120);
+
+            Assert.Equal(standing + new Vector2(100, 0), Jeu.Joueur.Center);
+            Assert.Single(Jeu.TextesFlottants);
+        }
+
+        [Fact]
         public void CondFunctionRunsOnceItsTriggersAreOn()
         {
             Load("triggerlist\nporte false\ncle\nend\nfunction init\nend\nfunction ouvrir\ncond porte,cle\ntext Ouvert,0,0\nend\n");
