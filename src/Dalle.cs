@@ -171,11 +171,11 @@ namespace Papyrus
             if (isAI && Type == DalleType.Jumelle) return false;
 
             var Collide = Rectangle.Intersect(perso.Hitbox, EffectZone) != Rectangle.Empty;
-            if (Collide)
+            if (Collide && isJumelle)
             {
                 _delaiActivation.Update(gameTime);
             }
-            else
+            else if (isJumelle)
             {
                 _delaiActivation.Init();
             }

@@ -51,9 +51,11 @@ namespace Glyph
             IconChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        // Shows the pad icon while the pad is the device in use.
+        // Looks up the key name while it is still "", and shows the pad icon while the pad is the device in use.
         public virtual void HandleInput(InputManager input)
         {
+            if (KeyName == "")
+                GetKeyName(input);
             if (input.IsGamePadUsed != _pad)
             {
                 _pad = input.IsGamePadUsed;

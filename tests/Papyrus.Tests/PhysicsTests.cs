@@ -151,6 +151,8 @@ namespace Papyrus.Tests
                 pilier.Initialize(17, 8, 2, 1, Orientation.Up, 500, false, Pilier.TypePilier.Normal, 1);
                 l.Piliers.Add(pilier);
             });
+            // The AI waits at the start, away from the plate, and checks it every frame too.
+            Jeu.AI.Enabled = true;
             _game.Step(30);
             WalkTo(1000);
             _game.Step(120);
