@@ -196,8 +196,10 @@ namespace Papyrus
             {
                 case DalleActivation.Pression:
                     // Pressure plates follow contact: active while touched and inactive otherwise,
-                    // updated only when the plate is not selected and no event is pending.
-                    if (!Select && !EventNow)
+                    // updated only when the plate is not selected and no event is pending, and only
+                    // when the state changes. It turns off only once no character pressed it in the
+                    // previous frame either, so the order the characters are checked in doesn't matter.
+                    if (!Select && !EventNow && Active != isTrigger && (isTrigger || !PreviousSelect))
                     {
                         Active = isTrigger;
                         EventNow = true;
@@ -227,7 +229,8 @@ namespace Papyrus
                     break;
             }
 
-            if (EventNow)
+            // The sound plays once, on the call that raised the event.
+            if (EventNow && !eventBeforeUpdate)
             {
                 if (Active)
                     AudioManager.PlaySound("dalle1_on");

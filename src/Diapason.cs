@@ -151,8 +151,8 @@ namespace Papyrus
             for (int i = 0; i < _ondes.Count; i++)
             {
                 _ondes[i].Update(gameTime);
-                // Removing here without stepping the index back skips the next wave for one frame.
-                if (_ondes[i].IsEnd) _ondes.RemoveAt(i);
+                // Stepping the index back after the removal keeps the next wave from being skipped.
+                if (_ondes[i].IsEnd) _ondes.RemoveAt(i--);
             }
 
             if (!Active || !_periodEntreOndes.Update(gameTime))

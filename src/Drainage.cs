@@ -299,6 +299,11 @@ namespace Papyrus
                     _entrySens = Orientation.Centre;
                     _lucioleVisible = Energie;
                 }
+                // Leaving on the entry side is no crossing, and the next visit starts from scratch too.
+                else if (sens == Orientation.Centre)
+                {
+                    _entrySens = Orientation.Centre;
+                }
             }
             else
             {

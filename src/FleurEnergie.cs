@@ -102,7 +102,8 @@ namespace Papyrus
 
 		public void Initialize( Vector2 pos, int n, bool a, bool i )
 		{
-			base.Initialize( a, 0, i, 0, 0 );
+			// The grid overload also builds the transfer lights and their particle generators.
+			Initialize( 0, 0, n, a, 0, i );
 			// In elevator mode the Position getter returns this stored value unchanged.
 			Position = pos;
 			Nombre = n;

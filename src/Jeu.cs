@@ -415,6 +415,7 @@ namespace Papyrus
         public void Dispose()
         {
             _mainScene.Dispose();
+            _viewportScene.Dispose();
             Obscurite.Dispose();
             if (EditeurManager != null)
                 EditeurManager.Dispose();

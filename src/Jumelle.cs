@@ -299,7 +299,7 @@ namespace Papyrus
                 Viseur.Actif = false;
             }
             // direction viseur mode réel
-            if (!Mode && OnGround)
+            if (Mode && OnGround)
             {
                 var direction = Vector2.Zero;
                 if (input.IsActionPressed("CameraUp"))

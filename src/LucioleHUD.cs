@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -161,8 +163,8 @@ namespace Papyrus
 			for (var i = 0; i < _energyEntities.Length; i++)
 			{
 				var energyEntity = _energyEntities[i];
-				// Slots past the stored count keep their previous texture and are still positioned
-				// and drawn.
+				// Slots past the stored count keep their previous texture and are still positioned,
+				// but neither they nor their trails are drawn.
 				if (i < _energyCount)
 				{
 					var energy = perso.StockEnergie[i];
@@ -184,8 +186,8 @@ namespace Papyrus
 				var firstVecteur = Center.Substract(0,
 					Hitbox.Height / 2 + (1 - Scale) * 60 - 10);
 				// Orbs are spaced evenly by the stored count; with 3 energies they sit 120° apart.
-				// With a count of 0 the division is by zero.
-				var matrix = Matrix.CreateRotationZ(i * MathHelper.TwoPi / _energyCount + _rotation);
+				// With a count of 0 they are spaced as for one.
+				var matrix = Matrix.CreateRotationZ(i * MathHelper.TwoPi / Math.Max(_energyCount, 1) + _rotation);
 				energyEntity.Center = Vector2.Transform(firstVecteur - Center, matrix) + Center + Flottement;
 				energyEntity.Update(gameTime);
 			}
@@ -234,10 +236,10 @@ namespace Papyrus
 			_secondArc.Draw(spriteBatch);
 			_thirdArc.Draw(spriteBatch);
 
-			foreach (var entity in _energyEntities)
+			foreach (var entity in _energyEntities.Take(_energyCount))
 				entity.Draw(spriteBatch);
 
-			foreach (var particle in _particleGenerator)
+			foreach (var particle in _particleGenerator.Take(_energyCount))
 				particle.Draw(spriteBatch);
 		}
 

@@ -60,6 +60,7 @@ namespace Papyrus
 
 			m_transitionPosition.Reset(false);
 			m_transitionColor.Reset(false);
+			m_transitionBackground.Reset(false);
 		}
 
 		public override void LoadContent(ContentLibrary ressources)

@@ -409,7 +409,8 @@ namespace Papyrus
         {
             var writer = new StreamWriter(path);
             var serializer = new XmlSerializer(typeof(NiveauPara));
-            serializer.Serialize(writer, this);
+            using (writer)
+                serializer.Serialize(writer, this);
             writer.Close();
         }
 
@@ -422,7 +423,10 @@ namespace Papyrus
             // container.
             var reader = LaunchArgs.Editor ? new StreamReader(path) : new StreamReader(TitleContainer.OpenStream(path));
             var serializer = new XmlSerializer(typeof(NiveauPara));
-            var niveau = (NiveauPara)serializer.Deserialize(reader.BaseStream);
+            NiveauPara niveau;
+            // Closed even when the file can't be read as a grid level.
+            using (reader)
+                niveau = (NiveauPara)serializer.Deserialize(reader.BaseStream);
             reader.Close();
             // Channels are marked XmlIgnore, so they are rebuilt from the loaded objects right
             // after reading.

@@ -140,7 +140,8 @@ namespace Papyrus
 		{
 			TextWriter textwritter = new StreamWriter(path);
 			XmlSerializer XMLSerializer = new XmlSerializer(typeof(NiveauReel));
-			XMLSerializer.Serialize(textwritter, this);
+			using (textwritter)
+				XMLSerializer.Serialize(textwritter, this);
 			textwritter.Close();
 		}
 		

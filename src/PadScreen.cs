@@ -157,10 +157,12 @@ namespace Papyrus
 
         /// <summary>
         /// Shared by the button event and the direct action check in HandleInput; either path only
-        /// moves to End.
+        /// moves to End, and only from Wait.
         /// </summary>
         private void ButtonOnActivated(object sender, EventArgs eventArgs)
         {
+            if (_state != PadScreenState.Wait)
+                return;
             _state = PadScreenState.End;
         }
 

@@ -12,6 +12,8 @@ namespace Papyrus
         private const float Speed = .02f;
         public const double LifeMax = 7000;
         private readonly double _angle;
+        // Shared, so sparkles created in the same frame don't all take the same time-seeded angle.
+        private static readonly Random Random = new Random();
 
         public Vector2 Position { get; set; }
 
@@ -35,7 +37,7 @@ namespace Papyrus
             Position = depart;
             Life = 0;
 
-            var random = new Random();
+            var random = Random;
 
             // The angle is between π/3 and 2π/3, so with screen Y pointing down the sparkle drifts
             // downward with a small sideways drift. At 0.02 px/ms it travels about 140 px over its

@@ -70,13 +70,12 @@ namespace Papyrus
 					if (_oldCenter != Vector2.Zero)
 					{
 						elapsedMillis = gameTime.ElapsedGameTime.Milliseconds;
-						timeElapsed = elapsedMillis*(i/(float) nbParticuleToCreate) + _periodApparition.TimeLeft/elapsedMillis;
+						timeElapsed = elapsedMillis*(i/(float) nbParticuleToCreate) + _periodApparition.TimeLeft;
 						part.Initialize(Vector2.Lerp(_oldCenter, center, timeElapsed/elapsedMillis), timeElapsed);
 					}
 					else
 					{
-						part.Initialize();
-						part.Center = center;
+						part.Initialize(center, 0);
 					}
 
 					_particle.Add(part);

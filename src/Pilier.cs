@@ -272,12 +272,13 @@ namespace Papyrus
                     if (Orientation == Orientation.Left)
                     {
                         // Horizontal speed passed to IDynamicFloor so that characters standing on
-                        // it move with it. The sign follows the extension direction.
-                        return -_transitionLongueur.LastSpeed;
+                        // it move with it. The sign follows the tip's motion, so it flips with Active
+                        // like DynamicY: the transition runs backward while the pillar retracts.
+                        return Active ? -_transitionLongueur.LastSpeed : _transitionLongueur.LastSpeed;
                     }
                     else if (Orientation == Orientation.Right)
                     {
-                        return _transitionLongueur.LastSpeed;
+                        return Active ? _transitionLongueur.LastSpeed : -_transitionLongueur.LastSpeed;
                     }
                 }
 

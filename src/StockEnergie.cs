@@ -184,7 +184,7 @@ namespace Papyrus
         {
             for (int i = 0; i < Count; i++)
                 if (_stock[i].Type == TypeEnergie.Bouclier)
-                    _stock.RemoveAt(i);
+                    _stock.RemoveAt(i--);
         }
     }
 }

@@ -432,6 +432,10 @@ namespace Papyrus
 			DrawBordure(spriteBatch, Case.Plein);
 			DrawBordure(spriteBatch, Case.Barriere);
 			spriteBatch.End();
+
+			effect.Dispose();
+			stencilState.Dispose();
+			stencilState2.Dispose();
 		}
 		
 		private void DrawTileset(SpriteBatch spriteBatch, Texture2D textureToDraw)

@@ -161,9 +161,8 @@ namespace Papyrus
 			spriteBatch.Draw(m_roue, PositionScreen + ReflectPosRelative(m_posRoue1), null, Color * Opacity, RotationRoue, m_origineRoue, Scale, SpriteEffect, 0);
 			spriteBatch.Draw(m_roue, PositionScreen + ReflectPosRelative(m_posRoue2), null, Color * Opacity, RotationRoue, m_origineRoue, Scale, SpriteEffect, 0);
 			spriteBatch.Draw(m_velo, PositionScreen + ReflectPosRelative(m_posVelo, m_velo.Width), null, Color * Opacity, Rotation, Origin, Scale, SpriteEffect, 0);
-			// Pedals use the wheel angle, not RotationPedale.
-			spriteBatch.Draw(m_pedale, PositionScreen + ReflectPosRelative(m_posPedale1), null, Color * Opacity, RotationRoue, m_originePedale, Scale, SpriteEffect, 0);
-			spriteBatch.Draw(m_pedale, PositionScreen + ReflectPosRelative(m_posPedale2), null, Color * Opacity, RotationRoue, m_originePedale, Scale, SpriteEffect, 0);
+			spriteBatch.Draw(m_pedale, PositionScreen + ReflectPosRelative(m_posPedale1), null, Color * Opacity, RotationPedale, m_originePedale, Scale, SpriteEffect, 0);
+			spriteBatch.Draw(m_pedale, PositionScreen + ReflectPosRelative(m_posPedale2), null, Color * Opacity, RotationPedale, m_originePedale, Scale, SpriteEffect, 0);
 			spriteBatch.Draw(TextureSplit[TextureTarget], PositionScreen + ReflectPosRelative(m_posJum1, RectangleSource.Width), RectangleSource, Color * Opacity, Rotation, Origin, Scale, SpriteEffect, 0);
 		}
 

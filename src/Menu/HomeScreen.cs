@@ -42,10 +42,10 @@ namespace Papyrus.Menu
 		Vector2 _startPosition;
 		Vector2 _endPosition;
 		/// <summary>
-		/// Sized as duration plus delay (4000 + 1000) so the state leaves Intro only after the
+		/// Sized as duration plus delay (4000 + 2000) so the state leaves Intro only after the
 		/// fade-in has had time to finish.
 		/// </summary>
-		readonly Period _introPeriod = new Period(4000 + 1000);
+		readonly Period _introPeriod = new Period(4000 + 2000);
 		/// <summary>
 		/// 2000 + 200 matches LaunchDuration plus LaunchDelay, so the session switches once the
 		/// fade is complete.

@@ -306,9 +306,11 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class Effect
+    public class Effect : IDisposable
     {
         internal Effect(GraphicsDevice graphicsDevice) { }
+
+        public void Dispose() { }
 
         public EffectParameterCollection Parameters { get; } = new EffectParameterCollection();
         public EffectTechnique CurrentTechnique { get; set; } = new EffectTechnique();
@@ -370,8 +372,10 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class RasterizerState { }
 
-    public class DepthStencilState
+    public class DepthStencilState : IDisposable
     {
+        public void Dispose() { }
+
         public bool StencilEnable { get; set; }
         public CompareFunction StencilFunction { get; set; }
         public StencilOperation StencilPass { get; set; }

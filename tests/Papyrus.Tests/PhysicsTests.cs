@@ -70,6 +70,18 @@ namespace Papyrus.Tests
             Joueur.Destination = new Vector2(x, Joueur.Center.Y);
         }
 
+        /// <summary>
+        /// Gives the player back to the keys and mouse, and clicks the left button (Interaction) for one frame.
+        /// </summary>
+        private void Interact()
+        {
+            Joueur.IsControl = true;
+            var form = (Form)Control.FromHandle(_game.Window.Handle);
+            ScreenTests.Raise(form, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            _game.Step();
+            ScreenTests.Raise(form, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        }
+
         [Fact]
         public void PlayerOnSolidGroundStaysOnIt()
         {
@@ -136,6 +148,46 @@ namespace Papyrus.Tests
         }
 
         [Fact]
+        public void RetractingLeftPillarCarriesThePlayerBackWithItsTip()
+        {
+            // An extended pillar in cell 15 of row 8, reaching left over cells 14 down to 10; the player stands on it.
+            NiveauPara level = Flat(900, 100, l =>
+            {
+                var pilier = new Pilier();
+                pilier.Initialize(15, 8, 5, 0, Orientation.Left, 500, true);
+                l.Piliers.Add(pilier);
+            });
+            _game.Step(60);
+            Assert.Equal(800, Joueur.Hitbox.Bottom);
+            float x = Joueur.Position.X;
+
+            level.Piliers[0].Input = false;
+            _game.Step(60);
+            Assert.True(Joueur.Position.X > x + 100);
+        }
+
+        [Fact]
+        public void FlowerOnAPillarRaisesItWhenGivenAnEnergy()
+        {
+            // A one-cell pillar in cell 10 carrying an empty flower; the player walks up against it.
+            NiveauPara level = Flat(100, 400, l =>
+            {
+                var pilier = new Pilier();
+                pilier.Initialize(10, 8, 2, 0, Orientation.Up, 500, false, Pilier.TypePilier.Fleur);
+                l.Piliers.Add(pilier);
+            });
+            _game.Step(30);
+            WalkTo(1000);
+            _game.Step(90);
+            Interact();
+            _game.Step(150);
+
+            Assert.True(level.Piliers[0].Active);
+            Assert.Equal(600, level.Piliers[0].Hitbox.Top);
+            Assert.Equal(Jumelle.EnergieMax - 1, Joueur.StockEnergie.Count);
+        }
+
+        [Fact]
         public void PressurePlateSwitchesTheObjectsOnItsChannel()
         {
             // Plate at the left edge of cell 10 on channel 1, with a closed (inverted) light wall and a pillar.
@@ -154,12 +206,25 @@ namespace Papyrus.Tests
             // The AI waits at the start, away from the plate, and checks it every frame too.
             Jeu.AI.Enabled = true;
             _game.Step(30);
+            // Nobody on it: no event is raised.
+            Assert.False(level.Dalles[0].EventNow);
             WalkTo(1000);
             _game.Step(120);
 
             Assert.True(level.Dalles[0].Active);
             Assert.False(level.MurLumieres[0].Active);
             Assert.True(level.Piliers[0].Active);
+
+            // The AI, sent to wait on it, keeps it pressed alone once the player has walked off and stopped.
+            Jeu.AI.Center = new Vector2(1000, Jeu.AI.Center.Y);
+            WalkTo(300);
+            _game.Step(120);
+            for (var i = 0; i < 3; i++)
+            {
+                _game.Step();
+                Assert.True(level.Dalles[0].Active);
+                Assert.False(level.MurLumieres[0].Active);
+            }
         }
 
         [Fact]
@@ -173,6 +238,20 @@ namespace Papyrus.Tests
                 l.Drainages.Add(drainage);
             });
             _game.Step(30);
+            // Entered and left on its left side, then on its right side: no crossing.
+            WalkTo(600);
+            _game.Step(60);
+            WalkTo(200);
+            _game.Step(60);
+            Joueur.Center = new Vector2(1500, Joueur.Center.Y);
+            WalkTo(1100);
+            _game.Step(60);
+            WalkTo(1500);
+            _game.Step(60);
+            Assert.Equal(Jumelle.EnergieMax, Joueur.StockEnergie.Count);
+            Assert.False(level.Drainages[0].Energie);
+
+            Joueur.Center = new Vector2(300, Joueur.Center.Y);
             WalkTo(1400);
             _game.Step(90);
 
@@ -220,11 +299,7 @@ namespace Papyrus.Tests
             _game.Step(30);
             WalkTo(450);
             _game.Step(60);
-            Joueur.IsControl = true;
-            var form = (Form)Control.FromHandle(_game.Window.Handle);
-            ScreenTests.Raise(form, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-            _game.Step();
-            ScreenTests.Raise(form, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            Interact();
             _game.Step(2);
             Assert.True(level.Fleurs[0].Active);
             Assert.True(level.Piliers[0].Active);

@@ -95,8 +95,13 @@ namespace Papyrus.Tests
         public void HomeStartsItsThemeThenLaunchesTheIntro()
         {
             Start(SessionState.Home);
-            _game.Step(300);
+            _game.Step(330);
             Assert.Equal("Lonely Tandem", AudioManager.ActualSong);
+
+            // The launch key counts only once the 6 s fade-in has ended.
+            Press(Keys.Enter);
+            _game.Step(140);
+            Assert.Equal(SessionState.Home, SessionManager.State);
 
             Press(Keys.Enter);
             _game.Step(140);
