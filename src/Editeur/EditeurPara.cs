@@ -138,7 +138,8 @@ namespace Papyrus.Editeur
 		}
 		private void TriggerButton_Click(object sender, EventArgs e)
 		{
-			// A new viewer is made on each click and the previous one is not disposed.
+			// A new viewer is made on each click and the previous one is disposed.
+			_triggerViewer?.Dispose();
 			_triggerViewer = new SwitchViewer();
 			_triggerViewer.InitializeValue(Game.ScriptManager.Triggers);
 			_triggerViewer.Show();
@@ -211,6 +212,9 @@ namespace Papyrus.Editeur
 					break;
 				case Typo.MurLumiere:
 					this.murLumiereToolStripMenuItem_Click(sender, e);
+					break;
+				case Typo.Diapason:
+					this.diapasonToolStripMenuItem_Click(sender, e);
 					break;
 			}
 			IsSaved = false;
@@ -287,6 +291,7 @@ namespace Papyrus.Editeur
 			// Checkpoints use 100 units per cell. For example, the cell at column 3, row 2 becomes
 			// (300, 200). The list is replaced, so a level keeps only one checkpoint.
 			EditLevel.Checkpoints = new List<Glyph.Checkpoint>() { new Glyph.Checkpoint(100 * p[0], 100 * p[1], 0) };
+			IsSaved = false;
 		}
 		private void copierToolStripMenuItem_Click(object sender, EventArgs e)
 		{

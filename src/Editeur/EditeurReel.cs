@@ -98,7 +98,8 @@ namespace Papyrus.Editeur
 
         /// <summary>
         /// Selects layer 0 when there is at least one layer, otherwise -1, and always clears the
-        /// object selection; element grids are filled only when a layer is selected.
+        /// object selection and its property panel; element grids are filled only when a layer is
+        /// selected.
         /// </summary>
         private void RefreshTotal()
         {
@@ -112,6 +113,7 @@ namespace Papyrus.Editeur
                 _numeroCouche = -1;
             }
             _numeroObjet = -1;
+            _proprieteForm?.Dispose();
             RefreshCouches();
             if (_numeroCouche != -1)
             {
@@ -176,6 +178,7 @@ namespace Papyrus.Editeur
         private void RefreshPropriete()
         {
             boxProp.Controls.Clear();
+            _proprieteForm?.Dispose();
             switch (_typeObjet)
             {
                 case "Fonds":
@@ -241,6 +244,7 @@ namespace Papyrus.Editeur
 
         private void TriggerButton_Click(object sender, EventArgs e)
         {
+            _triggerViewer?.Dispose();
             _triggerViewer = new SwitchViewer();
             _triggerViewer.InitializeValue(Game.ScriptManager.Triggers);
             _triggerViewer.Show();
@@ -327,6 +331,10 @@ namespace Papyrus.Editeur
 
         private void SupprCouche_Click(object sender, EventArgs e)
         {
+            // Nothing is removed when no layer is selected, as after the last one was deleted.
+            if (_numeroCouche == -1)
+                return;
+
             if (MessageBox.Show("Êtes-vous sûr de vouloir supprimer la couche " + _numeroCouche + " ?", "Message de confirmation", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 NiveauReel editeur = EditLevel.AsNiveauReel;
@@ -381,12 +389,13 @@ namespace Papyrus.Editeur
         #region Gestion Elements
 
         /// <summary>
-        /// Switching tabs changes the element type only; the selected index is kept until a row is
-        /// clicked.
+        /// Switching tabs changes the element type and clears the selected index, so delete waits for
+        /// a row of the new tab to be clicked.
         /// </summary>
         private void tabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
             _typeObjet = tabControl.SelectedTab.Text;
+            _numeroObjet = -1;
         }
 
         private void gridElements_CellClick(object sender, DataGridViewCellEventArgs e)

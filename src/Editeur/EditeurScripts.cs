@@ -63,6 +63,7 @@ namespace Papyrus.Editeur
         public void InitializeText()
         {
             textBox.Text = "triggerlist\nend\n\nfunction init\nend\n";
+            _textRefEditor.Initialize(new List<string>());
             // Keeps _lastSize in step with the text so the next keystroke is measured against it.
             _lastSize = textBox.Text.Length;
         }
@@ -78,8 +79,7 @@ namespace Papyrus.Editeur
             textBox.Text = txt;
             _lastSize = textBox.Text.Length;
 
-            // The .text file is optional; without it the text editor keeps whatever it already
-            // holds.
+            // The .text file is optional; without it the text editor is left empty.
             if (File.Exists(path + ".text"))
             {
                 reader = new StreamReader(path + ".text");
@@ -89,6 +89,8 @@ namespace Papyrus.Editeur
                 reader.Close();
                 _textRefEditor.Initialize(list);
             }
+            else
+                _textRefEditor.Initialize(new List<string>());
             // Set last because assigning textBox.Text raised TextChanged, which cleared the flag.
             _isSaved = true;
         }
@@ -100,8 +102,8 @@ namespace Papyrus.Editeur
             writer.Close();
 
             List<string> texts = _textRefEditor.TextList;
-            // When there are no text lines, no .text file is written and any existing one stays as
-            // it was.
+            // When there are no text lines, no .text file is written and any existing one is
+            // deleted.
             if (texts.Any())
             {
                 FileStream fileStream = new FileStream(levelName + ".text", FileMode.Create, FileAccess.Write);
@@ -110,6 +112,8 @@ namespace Papyrus.Editeur
                     writer.WriteLine(s);
                 writer.Close();
             }
+            else
+                File.Delete(levelName + ".text");
             _isSaved = true;
         }
 
@@ -256,10 +260,12 @@ namespace Papyrus.Editeur
 
         private void buttonCmd_Click(object sender, EventArgs e)
         {
-            CmdViewer cv = new CmdViewer();
-            cv.Initialize(_methods);
-            if (cv.ShowDialog() == DialogResult.OK)
-                textBox.Text = textBox.Text.Insert(textBox.SelectionStart, cv.MethodSelect);
+            using (CmdViewer cv = new CmdViewer())
+            {
+                cv.Initialize(_methods);
+                if (cv.ShowDialog() == DialogResult.OK)
+                    textBox.Text = textBox.Text.Insert(textBox.SelectionStart, cv.MethodSelect);
+            }
         }
 
         private void buttonTriggerZone_Click(object sender, EventArgs e)
