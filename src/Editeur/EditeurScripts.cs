@@ -260,12 +260,10 @@ namespace Papyrus.Editeur
 
         private void buttonCmd_Click(object sender, EventArgs e)
         {
-            using (CmdViewer cv = new CmdViewer())
-            {
-                cv.Initialize(_methods);
-                if (cv.ShowDialog() == DialogResult.OK)
-                    textBox.Text = textBox.Text.Insert(textBox.SelectionStart, cv.MethodSelect);
-            }
+            using CmdViewer cv = new CmdViewer();
+            cv.Initialize(_methods);
+            if (cv.ShowDialog() == DialogResult.OK)
+                textBox.Text = textBox.Text.Insert(textBox.SelectionStart, cv.MethodSelect);
         }
 
         private void buttonTriggerZone_Click(object sender, EventArgs e)

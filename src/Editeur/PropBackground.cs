@@ -65,27 +65,25 @@ namespace Papyrus.Editeur
 
         private void buttonAsset_Click(object sender, EventArgs e)
         {
-            using (OpenFileDialog fd = new OpenFileDialog())
-            {
-                fd.InitialDirectory = EditeurManager.ContentPath;
-                if (fd.ShowDialog() != DialogResult.OK)
-                    return;
-                NiveauReel level = _editeur.EditLevel.AsNiveauReel;
-                NiveauReel game = _editeur.Game.Level.AsNiveauReel;
-                if (fd.SafeFileName == null)
-                    return;
-                // The asset name is the file name up to its first dot: "sky.xnb" gives "sky" and
-                // "a.b.xnb" gives "a".
-                string asset = fd.SafeFileName.Split('.')[0];
-                level.Couches[_couche].Fonds[_objet].Asset = asset;
-                game.Couches[_couche].Fonds[_objet].Asset = asset;
-                _editeur.IsSaved = false;
-                // Content is reloaded only after the asset name is set on both levels.
-                level.Couches[_couche].Fonds[_objet].LoadContent(_editeur.Ressources);
-                game.Couches[_couche].Fonds[_objet].LoadContent(_editeur.Ressources);
-                // Shows the new asset name in the read-only field.
-                RefreshElements();
-            }
+            using OpenFileDialog fd = new OpenFileDialog();
+            fd.InitialDirectory = EditeurManager.ContentPath;
+            if (fd.ShowDialog() != DialogResult.OK)
+                return;
+            NiveauReel level = _editeur.EditLevel.AsNiveauReel;
+            NiveauReel game = _editeur.Game.Level.AsNiveauReel;
+            if (fd.SafeFileName == null)
+                return;
+            // The asset name is the file name up to its first dot: "sky.xnb" gives "sky" and
+            // "a.b.xnb" gives "a".
+            string asset = fd.SafeFileName.Split('.')[0];
+            level.Couches[_couche].Fonds[_objet].Asset = asset;
+            game.Couches[_couche].Fonds[_objet].Asset = asset;
+            _editeur.IsSaved = false;
+            // Content is reloaded only after the asset name is set on both levels.
+            level.Couches[_couche].Fonds[_objet].LoadContent(_editeur.Ressources);
+            game.Couches[_couche].Fonds[_objet].LoadContent(_editeur.Ressources);
+            // Shows the new asset name in the read-only field.
+            RefreshElements();
         }
 
         #region Liberation des ressources

@@ -72,22 +72,20 @@ namespace Papyrus.Editeur
 
         private void buttonAsset_Click(object sender, EventArgs e)
         {
-            using (OpenFileDialog fd = new OpenFileDialog())
-            {
-                fd.InitialDirectory = EditeurManager.ContentPath;
-                if (fd.ShowDialog() != DialogResult.OK)
-                    return;
-                NiveauReel level = _editeur.EditLevel.AsNiveauReel;
-                NiveauReel game = _editeur.Game.Level.AsNiveauReel;
-                // The asset name is the file name up to its first dot.
-                string asset = fd.SafeFileName.Split('.')[0];
-                level.Couches[_couche].Objects[_objet].Asset = asset;
-                game.Couches[_couche].Objects[_objet].Asset = asset;
-                _editeur.IsSaved = false;
-                level.Couches[_couche].Objects[_objet].LoadContent(_editeur.Ressources);
-                game.Couches[_couche].Objects[_objet].LoadContent(_editeur.Ressources);
-                RefreshElements();
-            }
+            using OpenFileDialog fd = new OpenFileDialog();
+            fd.InitialDirectory = EditeurManager.ContentPath;
+            if (fd.ShowDialog() != DialogResult.OK)
+                return;
+            NiveauReel level = _editeur.EditLevel.AsNiveauReel;
+            NiveauReel game = _editeur.Game.Level.AsNiveauReel;
+            // The asset name is the file name up to its first dot.
+            string asset = fd.SafeFileName.Split('.')[0];
+            level.Couches[_couche].Objects[_objet].Asset = asset;
+            game.Couches[_couche].Objects[_objet].Asset = asset;
+            _editeur.IsSaved = false;
+            level.Couches[_couche].Objects[_objet].LoadContent(_editeur.Ressources);
+            game.Couches[_couche].Objects[_objet].LoadContent(_editeur.Ressources);
+            RefreshElements();
         }
 
         #region Liberation des ressources

@@ -65,29 +65,27 @@ namespace Papyrus.Editeur
 
         private void buttonAsset_Click( object sender, System.EventArgs e )
         {
-            using ( var open = new OpenFileDialog { InitialDirectory = EditeurManager.ContentPath } )
-            {
-                if ( open.ShowDialog() != DialogResult.OK )
-                    return;
+            using var open = new OpenFileDialog { InitialDirectory = EditeurManager.ContentPath };
+            if ( open.ShowDialog() != DialogResult.OK )
+                return;
 
-                var level = _editeur.EditLevel.AsNiveauReel;
-                var game = _editeur.Game.Level.AsNiveauReel;
+            var level = _editeur.EditLevel.AsNiveauReel;
+            var game = _editeur.Game.Level.AsNiveauReel;
 
-                if ( open.SafeFileName == null )
-                    return;
+            if ( open.SafeFileName == null )
+	            return;
             
-                // The asset name is the file name up to its first dot, without folder, e.g.
-                // "tree.v2.png" gives "tree".
-                var name = open.SafeFileName.Split('.')[0];
-                level.Couches[_couche].Decor[_objet].Asset = name;
-                game.Couches[_couche].Decor[_objet].Asset = name;
-                _editeur.IsSaved = false;
+            // The asset name is the file name up to its first dot, without folder, e.g.
+            // "tree.v2.png" gives "tree".
+            var name = open.SafeFileName.Split('.')[0];
+            level.Couches[_couche].Decor[_objet].Asset = name;
+            game.Couches[_couche].Decor[_objet].Asset = name;
+            _editeur.IsSaved = false;
 
-                level.Couches[_couche].Decor[_objet].LoadContent( _editeur.Ressources );
-                game.Couches[_couche].Decor[_objet].LoadContent( _editeur.Ressources );
+            level.Couches[_couche].Decor[_objet].LoadContent( _editeur.Ressources );
+            game.Couches[_couche].Decor[_objet].LoadContent( _editeur.Ressources );
 
-                RefreshElements();
-            }
+            RefreshElements();
         }
         #endregion
 	}
