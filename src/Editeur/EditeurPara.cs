@@ -80,7 +80,7 @@ namespace Papyrus.Editeur
 		}
 		public void LoadLevel()
 		{
-			EditLevel = Niveau.LoadData(Manager.FileName + ".lvl");
+			EditLevel = Niveau.LoadData(Manager.FileName + FileExtention.Level);
 
 			Game.ResetLevel();
 
@@ -102,7 +102,7 @@ namespace Papyrus.Editeur
 		}
 		public void SaveLevel()
 		{
-			EditLevel.SaveData(Manager.FileName + ".lvl");
+			EditLevel.SaveData(Manager.FileName + FileExtention.Level);
 			_scriptEditeur.SaveScript(Manager.FileName);
 
 			IsSaved = true;

@@ -69,7 +69,7 @@ namespace Papyrus.Editeur
         /// </summary>
         public void LoadLevel()
         {
-            EditLevel = Niveau.LoadData(Manager.FileName + ".lvl");
+            EditLevel = Niveau.LoadData(Manager.FileName + FileExtention.Level);
             // Reset after EditLevel is replaced, so the game's level and its script triggers are
             // read before the trigger viewer is built below.
             Game.ResetLevel();
@@ -91,7 +91,7 @@ namespace Papyrus.Editeur
 
         public void SaveLevel()
         {
-            EditLevel.SaveData(Manager.FileName + ".lvl");
+            EditLevel.SaveData(Manager.FileName + FileExtention.Level);
             _scriptEditeur.SaveScript(Manager.FileName);
             IsSaved = true;
         }

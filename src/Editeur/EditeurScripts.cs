@@ -72,7 +72,7 @@ namespace Papyrus.Editeur
         {
             _lvlName = path;
             string txt = "";
-            StreamReader reader = new StreamReader(path + ".script");
+            StreamReader reader = new StreamReader(path + FileExtention.Script);
             while (!reader.EndOfStream)
                 txt = txt + reader.ReadLine() + "\n";
             reader.Close();
@@ -97,7 +97,7 @@ namespace Papyrus.Editeur
 
         public void SaveScript(string levelName)
         {
-            StreamWriter writer = new StreamWriter(levelName + ".script");
+            StreamWriter writer = new StreamWriter(levelName + FileExtention.Script);
             writer.Write(textBox.Text);
             writer.Close();
 

@@ -27,12 +27,12 @@ namespace Papyrus.Editeur
         private NumericUpDown PositionY;
         private bool _isRefresh;
 
-        public PropBackground(EditeurReel e, int c, int o)
+        public PropBackground(EditeurReel editeur, int couche, int objet)
         {
             InitializeComponent();
-            _editeur = e;
-            _couche = c;
-            _objet = o;
+            _editeur = editeur;
+            _couche = couche;
+            _objet = objet;
             _isRefresh = false;
             RefreshElements();
         }

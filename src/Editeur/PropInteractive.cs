@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework;
 namespace Papyrus.Editeur
 {
     /// <summary>
-    /// Property panel for one interactive decor object (Couches[c].Objects[o]): asset, position,
+    /// Property panel for one interactive decor object (Couches[couche].Objects[objet]): asset, position,
     /// the text shown when it is aimed at and the trigger it sets.
     /// </summary>
     public class PropInteractive : UserControl
@@ -30,12 +30,12 @@ namespace Papyrus.Editeur
         private TextBox TriggerName;
         private bool _isRefresh;
 
-        public PropInteractive(EditeurReel e, int c, int o)
+        public PropInteractive(EditeurReel editeur, int couche, int objet)
         {
             InitializeComponent();
-            _editeur = e;
-            _couche = c;
-            _objet = o;
+            _editeur = editeur;
+            _couche = couche;
+            _objet = objet;
             _isRefresh = false;
             RefreshElements();
         }

@@ -17,16 +17,16 @@ namespace Papyrus.Editeur
 		private bool _isRefresh;
 
 		/// <summary>
-		/// Edits decor object o in layer c. Both indices must be valid in the edited level and in
+		/// Edits decor object objet of layer couche. Both indices must be valid in the edited level and in
 		/// the running game's level.
 		/// </summary>
-		public PropObject( EditeurReel e, int c, int o )
+		public PropObject( EditeurReel editeur, int couche, int objet )
 		{
 			InitializeComponent();
 
-			_editeur = e;
-			_couche = c;
-			_objet = o;
+			_editeur = editeur;
+			_couche = couche;
+			_objet = objet;
 			_isRefresh = false;
 
 			RefreshElements();

@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework;
 namespace Papyrus.Editeur
 {
     /// <summary>
-    /// Property panel for one collision surface (Couches[c].Surfaces[o]): position and size.
+    /// Property panel for one collision surface (Couches[couche].Surfaces[objet]): position and size.
     /// </summary>
     public class PropSurface : UserControl
     {
@@ -26,12 +26,12 @@ namespace Papyrus.Editeur
         private NumericUpDown SizeH;
         private bool _isRefresh;
 
-        public PropSurface(EditeurReel e, int c, int o)
+        public PropSurface(EditeurReel editeur, int couche, int objet)
         {
             InitializeComponent();
-            _editeur = e;
-            _couche = c;
-            _objet = o;
+            _editeur = editeur;
+            _couche = couche;
+            _objet = objet;
             _isRefresh = false;
             RefreshElements();
         }
