@@ -81,7 +81,7 @@ namespace Papyrus
 			_quitText = new TextSprite();
 			_quitText.Initialize();
 			_quitText.Text = UIStrings.MenuPause_AreYouSure;
-			_quitText.Position = new Vector2( 50, TransitionDuration );
+			_quitText.Position = new Vector2( 50, 250 );
 			_quitText.Color = Color.White;
 
 			#region Menu principal

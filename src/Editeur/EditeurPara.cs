@@ -791,12 +791,12 @@ namespace Papyrus.Editeur
 				gridView.Rows.Clear();
 				for (int i = 0; i < EditStruct.Cases.Length; i++)
 				{
-					object[] mass = new object[EditStruct.Cases[i].Length];
+					object[] ligne = new object[EditStruct.Cases[i].Length];
 					for (int j = 0; j < EditStruct.Cases[i].Length; j++)
 					{
-						mass[j] = Typo.CaseToTypo(EditStruct.Cases[i][j]);
+						ligne[j] = Typo.CaseToTypo(EditStruct.Cases[i][j]);
 					}
-					gridView.Rows.Add(mass);
+					gridView.Rows.Add(ligne);
 					// The row header shows the index in invariant culture, matching the column
 					// headers built from the same index.
 					gridView.Rows[gridView.Rows.Count - 1].HeaderCell.Value = i.ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -905,11 +905,11 @@ namespace Papyrus.Editeur
 			this.gridView[o.Case.X, o.Case.Y].Value = Typo.CaseToTypo(EditStruct.Cases[o.Case.Y][o.Case.X]);
 		}
 
-		private bool VerifCaseForObject(int x, int y, string c)
+		private bool VerifCaseForObject(int x, int y, string typo)
 		{
 			// A cell already showing the same object symbol is allowed, so an existing object can
 			// be edited in place.
-			if ((string)gridView[x, y].Value != Typo.Vide && (string)gridView[x, y].Value != c)
+			if ((string)gridView[x, y].Value != Typo.Vide && (string)gridView[x, y].Value != typo)
 			{
 				MessageBox.Show("Vous ne pouvez pas mettre un objet sur une case occupée.", "Opération impossible");
 				return false;

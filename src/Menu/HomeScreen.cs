@@ -42,15 +42,15 @@ namespace Papyrus.Menu
 		Vector2 _startPosition;
 		Vector2 _endPosition;
 		/// <summary>
-		/// Sized as duration plus delay (4000 + 2000) so the state leaves Intro only after the
+		/// Sized as duration plus delay so the state leaves Intro only after the
 		/// fade-in has had time to finish.
 		/// </summary>
-		readonly Period _introPeriod = new Period(4000 + 2000);
+		readonly Period _introPeriod = new Period(IntroDuration + IntroDelay);
 		/// <summary>
-		/// 2000 + 200 matches LaunchDuration plus LaunchDelay, so the session switches once the
+		/// Matches LaunchDuration plus LaunchDelay, so the session switches once the
 		/// fade is complete.
 		/// </summary>
-		readonly Period _launchPeriod = new Period(2000 + 200);
+		readonly Period _launchPeriod = new Period(LaunchDuration + LaunchDelay);
 		Texture2D _texturePara;
 		Texture2D _bordure;
 		static readonly Rectangle SourceBordure = new Rectangle(106, 2, 100, 100);
@@ -271,7 +271,7 @@ namespace Papyrus.Menu
 
 			// The width grows by the negative offset, so the ground still reaches the right edge
 			// of the view while its left side moves off screen.
-			_sol = new Rectangle(Camera.DisplayRectangle.Left + (int)_solMove, Camera.DisplayRectangle.Bottom - 200, Camera.DisplayRectangle.Width - (int)_solMove, 200);
+			_sol = new Rectangle(Camera.DisplayRectangle.Left + (int)_solMove, Camera.DisplayRectangle.Bottom - TailleSol, Camera.DisplayRectangle.Width - (int)_solMove, TailleSol);
 		}
 
 		public void HandleInput(InputManager input)
