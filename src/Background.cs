@@ -11,11 +11,11 @@ namespace Papyrus
     {
         #region Methods
         #region Initialize
-        public void Initialize(int x, int y, float p)
+        public void Initialize(int x, int y, float depth)
         {
             Initialize();
             Position = new Vector2(x, y);
-            Depth = p;
+            Depth = depth;
         }
         #endregion
         #region Draw

@@ -421,10 +421,10 @@ namespace Papyrus
 
         public static bool cmd_image(string asset, int x, int y, int duration)
         {
-            BackgroundImage i = new BackgroundImage();
-            i.LoadContent(Jeu.ContentLibrary, asset);
-            i.Initialize(new Microsoft.Xna.Framework.Vector2(x, y), -Microsoft.Xna.Framework.Vector2.UnitX, duration);
-            Jeu.Level.AsNiveauPara.BackgroundImages.Add(i);
+            BackgroundImage image = new BackgroundImage();
+            image.LoadContent(Jeu.ContentLibrary, asset);
+            image.Initialize(new Microsoft.Xna.Framework.Vector2(x, y), -Microsoft.Xna.Framework.Vector2.UnitX, duration);
+            Jeu.Level.AsNiveauPara.BackgroundImages.Add(image);
             return true;
         }
 

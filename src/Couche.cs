@@ -89,9 +89,9 @@ namespace Papyrus
         /// <summary>
         /// Call after the lists are loaded, for the reason given on Profondeur.
         /// </summary>
-        public virtual void Initialize(float p)
+        public virtual void Initialize(float profondeur)
         {
-            Profondeur = p;
+            Profondeur = profondeur;
         }
         #endregion
 

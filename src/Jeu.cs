@@ -52,7 +52,7 @@ namespace Papyrus
 
         #endregion
 
-        public string LevelPath = "Data/\r\n/secteur1";
+        public string LevelPath = "Data/Levels/secteur1";
         public string ScriptPath = "Data/Scripts/secteur1";
         private readonly Glyph.Tools.PathfindingDisplay<AI.MoveAI, AI.ActionAI> _pathfindingDisplay;
 

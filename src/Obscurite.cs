@@ -15,10 +15,10 @@ namespace Papyrus
         public Vector2 Origine;
         public float Rayon;
 
-        public LightSource(Vector2 origine, float r)
+        public LightSource(Vector2 origine, float rayon)
         {
             Origine = origine;
-            Rayon = r;
+            Rayon = rayon;
         }
     }
 

@@ -37,12 +37,10 @@ namespace Papyrus
             Position = depart;
             Life = 0;
 
-            var random = Random;
-
             // The angle is between π/3 and 2π/3, so with screen Y pointing down the sparkle drifts
             // downward with a small sideways drift. At 0.02 px/ms it travels about 140 px over its
             // life.
-            _angle = MathHelper.Pi/3 + (MathHelper.Pi/3)*random.NextDouble();
+            _angle = MathHelper.Pi/3 + (MathHelper.Pi/3)*Random.NextDouble();
         }
 
         public void Update(GameTime gameTime)

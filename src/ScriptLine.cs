@@ -8,10 +8,10 @@ namespace Papyrus
         public object[] Args;
         public string Cmd;
 
-        public ScriptLine(string c, object[] a)
+        public ScriptLine(string cmd, object[] args)
         {
-            Cmd = c;
-            Args = a;
+            Cmd = cmd;
+            Args = args;
         }
     }
 }

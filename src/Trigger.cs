@@ -29,9 +29,9 @@ namespace Papyrus
             Actif = true;
         }
 
-        public Trigger(bool b)
+        public Trigger(bool actif)
         {
-            Actif = b;
+            Actif = actif;
         }
 
         public override string ToString()

@@ -22,21 +22,21 @@ namespace Papyrus.Tools
         /// </summary>
         public override void UpdateValues(GameTime gameTime, Glyph.Game game)
         {
-            var gameState = game as Papyrus;
-            if (gameState == null)
+            var papyrus = game as Papyrus;
+            if (papyrus == null)
                 throw new System.NullReferenceException();
 
-            Text["aicomportement"].Text = gameState.Jeu.AI.Comportement.ToString();
-            Text["pathfinding"].Text = (game as Papyrus).Jeu.AI.Pathfinder.TimerProcess.Elapsed.TotalMilliseconds.ToString(CultureInfo.InvariantCulture);
+            Text["aicomportement"].Text = papyrus.Jeu.AI.Comportement.ToString();
+            Text["pathfinding"].Text = papyrus.Jeu.AI.Pathfinder.TimerProcess.Elapsed.TotalMilliseconds.ToString(CultureInfo.InvariantCulture);
             // Shows the action of the first route step, or None when the route is empty.
             Text["pathfindingaction"].Text =
-                (game as Papyrus).Jeu.AI.Itineraire.Count != 0
-                    ? (game as Papyrus).Jeu.AI.Itineraire[0].Action.ToString()
+                papyrus.Jeu.AI.Itineraire.Count != 0
+                    ? papyrus.Jeu.AI.Itineraire[0].Action.ToString()
                     : AI.ActionAI.None.ToString();
             // IdNextSong counts from 0, so id 0 of 5 songs shows "[1/5] name". The text is empty
             // when there is no next song.
             Text["music"].Text = AudioManager.NextSong != "" ? "[" + (AudioManager.IdNextSong + 1) + "/" + AudioManager.Musics.Count + "] " + AudioManager.NextSong : "";
-            Text["vision_ia"].Text = "" + (game as Papyrus).Jeu.AI.Vision.Collision;
+            Text["vision_ia"].Text = "" + papyrus.Jeu.AI.Vision.Collision;
         }
     }
 }
