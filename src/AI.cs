@@ -21,7 +21,7 @@ namespace Papyrus
         private readonly LucioleAI _lucioleAI;
 
         public bool Transition;
-        private readonly Period _intervalleDisparitionSmoke = new Period(510);
+        private readonly Period _intervalleDisparitionSmoke = new Period(SmokeAI.IntervalleDisparitionSmoke);
         private bool _arretProximite;
         private ComportementTypeIA _comportementPassif;
         private readonly Period _intervalleParcours = new Period(1000);
@@ -500,8 +500,8 @@ namespace Papyrus
                     {
                         _comportementPassif = Comportement;
                         _destinationPassif = DestinationPara;
-                        DestinationPara = new Point((int) (((Sprite) diapason).Center.X/100),
-                            (((Sprite) diapason).Hitbox.Bottom - 10)/100);
+                        DestinationPara = new Point((int) (diapason.Center.X/100),
+                            (diapason.Hitbox.Bottom - 10)/100);
                         Comportement = ComportementTypeIA.Diapason;
                     }
                     isOne = true;

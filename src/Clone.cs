@@ -53,12 +53,12 @@ namespace Papyrus
             CurrentAnimation = "attente";
         }
 
-        public void Initialize(int x, int y, int couche, Orientation s)
+        public void Initialize(int x, int y, int couche, Orientation sens)
         {
             base.Initialize(x, y, couche);
             // Starts full; Hina deletes it once its count falls to zero.
-            StockEnergie.Add(Energie.Blanche, (int)EnergieMax);
-            Orientation = s;
+            StockEnergie.Add(Energie.Blanche, EnergieMax);
+            Orientation = sens;
             Opacity = 0.2f;
             Speed = 0.4f;
             Color = Color.Gray;

@@ -29,10 +29,9 @@ namespace Papyrus
         {
             get
             {
-                Rectangle r = Hitbox;
                 // Grid cell of the feet: the hitbox center X and 10 px above the bottom, both
                 // divided by 100.
-                return new Point(r.Center.X/100, (Hitbox.Bottom - 10)/100);
+                return new Point(Hitbox.Center.X/100, (Hitbox.Bottom - 10)/100);
             }
         }
 
@@ -153,7 +152,7 @@ namespace Papyrus
             Opacity = Opacity.Transition(OpaciteGoal, OpaciteSpeed, gameTime);
 
             // choix du mode suivant le type de niveau, réel ou virtuel
-            Mode = lvl is NiveauReel ? true : false;
+            Mode = lvl is NiveauReel;
 
             base.Update(gameTime, lvl, ai, triggers, obscurite);
 

@@ -21,7 +21,7 @@ namespace Papyrus
 		/// Wheel angle in radians per millisecond; at top speed 2 this is 2π/1000, one full turn
 		/// every 1000 ms.
 		/// </summary>
-		private float RotationRoueSpeed { get { return (float)(MathHelper.Pi / 1000 * Speed); } }
+		private float RotationRoueSpeed { get { return MathHelper.Pi / 1000 * Speed; } }
 
 		public float RotationPedale { get; set; }
 		/// <summary>
