@@ -66,14 +66,13 @@ namespace Papyrus
         {
             get
             {
-                var retour = new Rectangle
+                return new Rectangle
                 {
                     X = (int)(Position.X + Texture.Width / 2f - 100),
                     Y = (int)(Position.Y + 35),
                     Width = 200,
                     Height = 50
                 };
-                return retour;
             }
         }
 
@@ -85,14 +84,13 @@ namespace Papyrus
         {
             get
             {
-                var retour = new Rectangle
+                return new Rectangle
                 {
                     X = (int)(Position.X + Texture.Width / 2f - 50),
                     Y = (int)(Position.Y + 35 - 10),
                     Width = 100,
                     Height = 10
                 };
-                return retour;
             }
         }
 
@@ -108,12 +106,12 @@ namespace Papyrus
             }
         }
 
-        public void Initialize(int x, int y, int c, DalleType t = DalleType.Normal, DalleActivation o = DalleActivation.Pression, bool a = false, bool i = false)
+        public void Initialize(int x, int y, int canal, DalleType type = DalleType.Normal, DalleActivation activation = DalleActivation.Pression, bool active = false, bool invertedSignal = false)
         {
-            Initialize(a, c, i, x, y);
+            Initialize(active, canal, invertedSignal, x, y);
 
-            Type = t;
-            Activation = o;
+            Type = type;
+            Activation = activation;
             _modePilier = false;
         }
 
@@ -121,12 +119,12 @@ namespace Papyrus
         /// Pillar mode uses channel 0 and always toggles (Onoff). The owning Pilier reads EventNow
         /// and acts on it.
         /// </summary>
-        public void Initialize(Vector2 pos, DalleType t, bool a, bool i)
+        public void Initialize(Vector2 pos, DalleType type, bool active, bool invertedSignal)
         {
-            Initialize(a, 0, i, 0, 0);
+            Initialize(active, 0, invertedSignal, 0, 0);
 
             Position = pos;
-            Type = t;
+            Type = type;
             Activation = DalleActivation.Onoff;
 
             _modePilier = true;
@@ -239,7 +237,7 @@ namespace Papyrus
             }
 
             // Select latches once triggered. It is left to whatever resets it elsewhere.
-            Select = Select ? true : isTrigger;
+            Select = Select || isTrigger;
 
             return Select && !eventBeforeUpdate;
         }

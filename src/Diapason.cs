@@ -57,7 +57,7 @@ namespace Papyrus
 
             public OndeDiapason()
             {
-                TransitionFloat opscite =
+                _transitionOpacite =
                     new TransitionFloat(new BezierFunction(1f, 0f, 1 / 2f, 1f))
                     {
                         Duration = Duration,
@@ -65,17 +65,13 @@ namespace Papyrus
                         End = 0f
                     };
 
-                TransitionFloat scale =
+                _transitionScale =
                     new TransitionFloat(BezierFunction.Ease)
                     {
                         Duration = Duration,
                         Start = 0f,
                         End = 3f
                     };
-
-                _transitionOpacite = opscite;
-
-                _transitionScale = scale;
             }
         }
         #endregion
@@ -116,9 +112,9 @@ namespace Papyrus
             CurrentAnimation = "inactif";
         }
 
-        public void Initialize(int x, int y, bool a = false, int c = 0, bool i = false)
+        public void Initialize(int x, int y, bool active = false, int canal = 0, bool invertedSignal = false)
         {
-            base.Initialize(a, c, i, x, y);
+            base.Initialize(active, canal, invertedSignal, x, y);
         }
 
         public override void LoadContent(ContentLibrary ressources)
@@ -171,8 +167,8 @@ namespace Papyrus
         {
             base.Draw(spriteBatch);
 
-            foreach (OndeDiapason i in _ondes)
-                i.Draw(spriteBatch);
+            foreach (OndeDiapason onde in _ondes)
+                onde.Draw(spriteBatch);
         }
     }
 }

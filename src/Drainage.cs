@@ -116,18 +116,18 @@ namespace Papyrus
 
         public void Initialize(
             int x, int y,
-            int l,
-            DrainageType t,
-            bool e = false,
-            bool a = true,
-            int c = 0, bool i = false
+            int longueur,
+            DrainageType type,
+            bool energie = false,
+            bool active = true,
+            int canal = 0, bool invertedSignal = false
             )
         {
-            base.Initialize(a, c, i, x, y);
+            base.Initialize(active, canal, invertedSignal, x, y);
 
-            Longueur = l;
-            Type = t;
-            Energie = e;
+            Longueur = longueur;
+            Type = type;
+            Energie = energie;
 
             // The energy unit, orb colour and visibility depend on Type and Energie, so they are
             // derived only after those are set.

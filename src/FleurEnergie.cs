@@ -81,10 +81,10 @@ namespace Papyrus
 
 		#region Constructeurs
 
-		public void Initialize( int x, int y, int n = 1, bool a = false, int c = 0, bool i = false )
+		public void Initialize( int x, int y, int nombre = 1, bool active = false, int canal = 0, bool invertedSignal = false )
 		{
-			base.Initialize( a, c, i, x, y );
-			Nombre = n;
+			base.Initialize( active, canal, invertedSignal, x, y );
+			Nombre = nombre;
 			_modeAscenseur = false;
 			for ( int j = 0; j < _transfertLuciole.Length; j++ )
 			{
@@ -100,13 +100,13 @@ namespace Papyrus
 			}
 		}
 
-		public void Initialize( Vector2 pos, int n, bool a, bool i )
+		public void Initialize( Vector2 pos, int nombre, bool active, bool invertedSignal )
 		{
 			// The grid overload also builds the transfer lights and their particle generators.
-			Initialize( 0, 0, n, a, 0, i );
+			Initialize( 0, 0, nombre, active, 0, invertedSignal );
 			// In elevator mode the Position getter returns this stored value unchanged.
 			Position = pos;
-			Nombre = n;
+			Nombre = nombre;
 			_modeAscenseur = true;
 		}
 

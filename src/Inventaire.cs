@@ -71,10 +71,10 @@ namespace Papyrus
 			IsCible = true;
 		}
 
-		public void AddItem(Item i)
+		public void AddItem(Item item)
 		{
 			if (Items.Count < MaxItems)
-				Items.Add(i);
+				Items.Add(item);
 		}
 
 		public override void HandleInput(InputManager input)

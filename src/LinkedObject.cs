@@ -16,7 +16,9 @@ namespace Papyrus
         /// </summary>
         public bool Active { get; set; }
 
-        /// <summary>  /// Numéro du canal (Identifiant de couleur).  /// </summary>
+        /// <summary>
+        /// Numéro du canal (Identifiant de couleur).
+        /// </summary>
         public int Canal { get; set; }
 
         /// <summary>
@@ -83,12 +85,12 @@ namespace Papyrus
         /// <summary>
         /// base.Initialize runs first so it cannot reset the values set afterwards.
         /// </summary>
-        protected void Initialize(bool a = false, int c = 0, bool i = false, int x = 0, int y = 0)
+        protected void Initialize(bool active = false, int canal = 0, bool invertedSignal = false, int x = 0, int y = 0)
         {
             base.Initialize();
-            Active = a;
-            Canal = c;
-            InvertedSignal = i;
+            Active = active;
+            Canal = canal;
+            InvertedSignal = invertedSignal;
             Case = new Point(x, y);
         }
 

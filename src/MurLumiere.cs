@@ -38,14 +38,13 @@ namespace Papyrus
         {
             get
             {
-                var hitbox = new Rectangle
+                return new Rectangle
                              {
                                  X = (int) Position.X,
                                  Y = (int) Position.Y,
                                  Width = 100,
                                  Height = Active ? Longueur * 100 : 0
                              };
-                return hitbox;
             }
         }
 
@@ -65,10 +64,10 @@ namespace Papyrus
             _flow.Initialize();
         }
 
-        public void Initialize(int x, int y, int l, bool a = false, int c = 0, bool i = false)
+        public void Initialize(int x, int y, int longueur, bool active = false, int canal = 0, bool invertedSignal = false)
         {
-            Initialize(a, c, i, x, y);
-            Longueur = l;
+            Initialize(active, canal, invertedSignal, x, y);
+            Longueur = longueur;
         }
 
         public override void LoadContent(ContentLibrary ressources)

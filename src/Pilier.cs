@@ -307,11 +307,11 @@ namespace Papyrus
             }
         }
 
-        public void Initialize(int x, int y, int longueur, int taille = 1, Orientation sens = Orientation.Up, float speed = 500, bool a = false, TypePilier type = TypePilier.Normal, int c = 0, bool i = false)
+        public void Initialize(int x, int y, int longueur, int taille = 1, Orientation sens = Orientation.Up, float speed = 500, bool active = false, TypePilier type = TypePilier.Normal, int canal = 0, bool invertedSignal = false)
         {
             // Base fields must be set before the transition, because InitBySpeed reads Active to
             // pick the starting end, either extended or retracted.
-            Initialize(a, c, i, x, y);
+            Initialize(active, canal, invertedSignal, x, y);
 
             Longueur = longueur;
             Taille = taille;

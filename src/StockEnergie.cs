@@ -137,13 +137,13 @@ namespace Papyrus
 
         /// <summary>
         /// All or nothing: if n would exceed Size, nothing is added. With Size 5 and Count 4,
-        /// Add(t, 2) fails.
+        /// Add(energie, 2) fails.
         /// </summary>
-        public bool Add(Energie t, int n = 1)
+        public bool Add(Energie energie, int n = 1)
         {
             if (Count + n > Size) return false;
             for (int i = 0; i < n; i++)
-                _stock.Add(t);
+                _stock.Add(energie);
             Trier();
             return true;
         }

@@ -59,8 +59,8 @@ namespace Papyrus
 			{
 				throw new XmlException();
 			}
-			int width = int.Parse(w.ToString(CultureInfo.InvariantCulture));
-			int height = int.Parse(h.ToString(CultureInfo.InvariantCulture));
+			int width = int.Parse(w);
+			int height = int.Parse(h);
 			Cases = new Case[height][];
 			
 			for (int i = 0; i < height; i++)
@@ -102,9 +102,9 @@ namespace Papyrus
 			writer.WriteAttributeString("W", Cases[0].Length.ToString(CultureInfo.InvariantCulture));
 			writer.WriteAttributeString("H", Cases.Length.ToString(CultureInfo.InvariantCulture));
 			writer.WriteString("\n");
-			foreach (Case[] @case in Cases)
+			foreach (Case[] ligne in Cases)
 			{
-				foreach (Case type in @case)
+				foreach (Case type in ligne)
 				{
 					switch (type)
 					{
@@ -661,8 +661,7 @@ namespace Papyrus
 					_positionDraw.Y = (kvp.Key.Y*SizeCase+50);
 					_positionDraw.Width = SizeCase;
 					_positionDraw.Height = SizeCase;
-					CoinInterieur coin = kvp.Value;
-					switch(coin)
+					switch(kvp.Value)
 					{
 						case CoinInterieur.HG:
 						_rectangleSource.X = 2;
