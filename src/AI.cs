@@ -72,7 +72,7 @@ namespace Papyrus
         /// that standing exactly on a boundary counts as the cell above. With Bottom = 500 the row
         /// is 4.
         /// </summary>
-        public Point PosPara => new Point(Hitbox.Center.X/100, (Hitbox.Bottom - 10)/100);
+        public Point PosPara => new Point(Hitbox.Center.X/PapyrusGame.CaseSize, (Hitbox.Bottom - 10)/PapyrusGame.CaseSize);
 
         protected override Rectangle CollisionMask => new Rectangle(239, 125, 73, 451);
 
@@ -195,8 +195,8 @@ namespace Papyrus
             {
                 case ComportementTypeIA.Suivre:
                 case ComportementTypeIA.Agressif:
-                    Point pos = new Point((int)(joueur.Center.X/100f),
-                        (joueur.Hitbox.Bottom - 10)/100);
+                    Point pos = new Point((int)(joueur.Center.X/PapyrusGame.CaseSize),
+                        (joueur.Hitbox.Bottom - 10)/PapyrusGame.CaseSize);
                     if (lvl is NiveauPara)
                     {
                         // The player's cell is used as the target only if the cell below it is
@@ -210,8 +210,8 @@ namespace Papyrus
                     break;
 
                 case ComportementTypeIA.SuivreClone:
-                    Point posClone = new Point((int) (joueur.AsHina.Clone.Center.X/100f),
-                        (joueur.AsHina.Clone.Hitbox.Bottom - 10)/100);
+                    Point posClone = new Point((int) (joueur.AsHina.Clone.Center.X/PapyrusGame.CaseSize),
+                        (joueur.AsHina.Clone.Hitbox.Bottom - 10)/PapyrusGame.CaseSize);
                     if (lvl is NiveauPara)
                     {
                         DestinationPara =
@@ -334,7 +334,7 @@ namespace Papyrus
                     }
                     break;
                 case ComportementTypeIA.Diapason:
-                    Vector2 dest = DestinationPara.ToVector2()*100f;
+                    Vector2 dest = DestinationPara.ToVector2()*PapyrusGame.CaseSize;
                     // The target is 50 units right of the cell's left edge (its horizontal centre)
                     // and 200 units above its top edge. The AI stops within 400 units of that
                     // point.
@@ -435,8 +435,8 @@ namespace Papyrus
                     {
                         Opacity = 0f;
                         _lucioleAI.Opacity = 1f;
-                        _lucioleAI.Center = new Vector2((PosPara.X + 0.5f)*100,
-                            (PosPara.Y - 1.5f)*100);
+                        _lucioleAI.Center = new Vector2((PosPara.X + 0.5f)*PapyrusGame.CaseSize,
+                            (PosPara.Y - 1.5f)*PapyrusGame.CaseSize);
                         _teleportationStep = TeleportationStep.Move;
                     }
                     break;
@@ -500,8 +500,8 @@ namespace Papyrus
                     {
                         _comportementPassif = Comportement;
                         _destinationPassif = DestinationPara;
-                        DestinationPara = new Point((int) (diapason.Center.X/100),
-                            (diapason.Hitbox.Bottom - 10)/100);
+                        DestinationPara = new Point((int) (diapason.Center.X/PapyrusGame.CaseSize),
+                            (diapason.Hitbox.Bottom - 10)/PapyrusGame.CaseSize);
                         Comportement = ComportementTypeIA.Diapason;
                     }
                     isOne = true;
@@ -524,7 +524,7 @@ namespace Papyrus
                 // A Destination order is never interrupted by the music bubble, and an AI with
                 // PouvoirJemAffect cleared ignores it.
                 if (Comportement == ComportementTypeIA.Destination || !PouvoirJemAffect) return;
-                if ((Center - (jem.PouvoirCase.ToVector2()*100)).Length() < DistanceBulleMusicale)
+                if ((Center - (jem.PouvoirCase.ToVector2()*PapyrusGame.CaseSize)).Length() < DistanceBulleMusicale)
                 {
                     if (!jem.PouvoirNow) jem.ResetBulle();
                     _comportementPassif = Comportement;
@@ -538,7 +538,7 @@ namespace Papyrus
                 DestinationPara = jem.PouvoirCase;
                 // The power is released only when the AI is exactly centred in the bubble cell, or
                 // when the power ends. The centre X is (cell + 0.5) * 100.
-                if (!jem.PouvoirActif || (PosPara == jem.PouvoirCase && Math.Abs(Center.X - (jem.PouvoirCase.X + 0.5f)*100) < float.Epsilon))
+                if (!jem.PouvoirActif || (PosPara == jem.PouvoirCase && Math.Abs(Center.X - (jem.PouvoirCase.X + 0.5f)*PapyrusGame.CaseSize) < float.Epsilon))
                 {
                     jem.ResetBulle();
                     Comportement = _comportementPassif;
@@ -668,7 +668,7 @@ namespace Papyrus
                             (etape.Modif.X > 0 && etape.Action == ActionAI.Droite))
                         {
                             // Déplacement sur une même plateforme
-                            Destination = new Vector2(etape.Destination.X*100 + 50, Center.Y);
+                            Destination = new Vector2(etape.Destination.X*PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf, Center.Y);
                             // A step also counts as done while airborne, so a jump or fall never
                             // stalls on a horizontal target it cannot steer toward.
                             next = ToDestinationLinear(gameTime) || !OnGround;
@@ -684,11 +684,11 @@ namespace Papyrus
                         // Deplacement en yy
                     case ActionAI.Tomber:
                         // Reduction de la case et tomber au bord
-                        Destination = new Vector2(etape.Destination.X*100 + 50, Center.Y);
+                        Destination = new Vector2(etape.Destination.X*PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf, Center.Y);
                         ToDestinationLinear(gameTime);
                         // The fall is done once the feet pass the bottom edge of the destination
                         // row; for row 3 that is Hitbox.Bottom >= 400.
-                        next = Hitbox.Bottom >= etape.Destination.Y*100 + 100;
+                        next = Hitbox.Bottom >= etape.Destination.Y*PapyrusGame.CaseSize + PapyrusGame.CaseSize;
                         break;
 
                     case ActionAI.Teleportation:
@@ -699,8 +699,8 @@ namespace Papyrus
                         if (!next && _teleportationStep == TeleportationStep.Wait)
                         {
                             Direction = new Vector2(0, 0);
-                            _destinationTeleportation = new Vector2(etape.Destination.X*100 + 50,
-                                etape.Destination.Y*100 + 100 - Hitbox.Height/2);
+                            _destinationTeleportation = new Vector2(etape.Destination.X*PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf,
+                                etape.Destination.Y*PapyrusGame.CaseSize + PapyrusGame.CaseSize - Hitbox.Height/2);
                             // The firefly starts two rows above the departure cell, roughly at the
                             // AI's head height.
                             _lucioleAI.InitPathfinding(lvl as NiveauPara, new Point(etape.Point.X, etape.Point.Y - 2),
@@ -873,7 +873,7 @@ namespace Papyrus
                         case ActionLucioleAI.Gauche:
                         case ActionLucioleAI.Haut:
                         case ActionLucioleAI.Bas:
-                            Destination = (etape.Destination.ToVector2().Add(0.5f))*100;
+                            Destination = (etape.Destination.ToVector2().Add(0.5f))*PapyrusGame.CaseSize;
                             next = ToDestinationLinear(gameTime);
                             break;
 
@@ -892,7 +892,7 @@ namespace Papyrus
                 // finish cell, where the AI will reappear.
                 if (!Itineraire.Any())
                 {
-                    Destination = new Vector2(Pathfinder.Finish.X*100 + 50, Pathfinder.Finish.Y*100 + 100);
+                    Destination = new Vector2(Pathfinder.Finish.X*PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf, Pathfinder.Finish.Y*PapyrusGame.CaseSize + PapyrusGame.CaseSize);
                     IsEnd = true;
                 }
             }

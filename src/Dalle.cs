@@ -58,7 +58,7 @@ namespace Papyrus
 
                 // Stand-alone plates are centred on the cell's left edge and sit 35 pixels above
                 // the cell floor, matching the plate height used in Pilier.
-                return new Vector2(Case.X * 100 - Texture.Width / 2, Case.Y * 100 + 100 - 35);
+                return new Vector2(Case.X * PapyrusGame.CaseSize - Texture.Width / 2, Case.Y * PapyrusGame.CaseSize + PapyrusGame.CaseSize - 35);
             }
         }
 

@@ -85,7 +85,7 @@ namespace Papyrus
             {
                 // Computed from the cell using 100-unit cells; for cell (3, 5) this gives (250,
                 // 250).
-                return new Vector2(Case.X * 100 - 50, (int)((Case.Y - 2.5) * 100));
+                return new Vector2(Case.X * PapyrusGame.CaseSize - 50, (int)((Case.Y - 2.5) * PapyrusGame.CaseSize));
             }
         }
         #endregion

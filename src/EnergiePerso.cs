@@ -53,10 +53,10 @@ namespace Papyrus
             // Tiles are 100 pixels square, so Hitbox.X 250 falls in column 2. The right and bottom
             // edges use X + Width, one pixel past the box, so a box at X 0 with Width 100 also
             // reaches column 1.
-            int xCaseLeft = Hitbox.X / 100;
-            int yCaseTop = Hitbox.Y / 100;
-            int xCaseRight = (Hitbox.X + Hitbox.Width) / 100;
-            int yCaseBottom = (Hitbox.Y + Hitbox.Height) / 100;
+            int xCaseLeft = Hitbox.X / PapyrusGame.CaseSize;
+            int yCaseTop = Hitbox.Y / PapyrusGame.CaseSize;
+            int xCaseRight = (Hitbox.X + Hitbox.Width) / PapyrusGame.CaseSize;
+            int yCaseBottom = (Hitbox.Y + Hitbox.Height) / PapyrusGame.CaseSize;
 
             // Indices are clamped into the grid so a box partly outside it tests the border tiles.
             // This requires a non-empty Cases whose rows are at least as long as Cases[0].
@@ -80,10 +80,10 @@ namespace Papyrus
                     {
                         // This is the overlap between the box and tile (i, j). A box spanning 250
                         // to 350 against tile column 3 gives left 300 and right 350.
-                        int top = Math.Max(Hitbox.Top, i * 100);
-                        int bottom = Math.Min(Hitbox.Bottom, i * 100 + 100);
-                        int left = Math.Max(Hitbox.Left, j * 100);
-                        int right = Math.Min(Hitbox.Right, j * 100 + 100);
+                        int top = Math.Max(Hitbox.Top, i * PapyrusGame.CaseSize);
+                        int bottom = Math.Min(Hitbox.Bottom, i * PapyrusGame.CaseSize + PapyrusGame.CaseSize);
+                        int left = Math.Max(Hitbox.Left, j * PapyrusGame.CaseSize);
+                        int right = Math.Min(Hitbox.Right, j * PapyrusGame.CaseSize + PapyrusGame.CaseSize);
 
 
                         // An overlap wider than it is tall means the contact is mainly vertical,
@@ -103,11 +103,11 @@ namespace Papyrus
                                 }
                             }
 
-                            if (Hitbox.Top <= i * 100)
+                            if (Hitbox.Top <= i * PapyrusGame.CaseSize)
                             {
                                 if (check)
                                 {
-                                    if (Hitbox.Left <= j * 100)
+                                    if (Hitbox.Left <= j * PapyrusGame.CaseSize)
                                         threeWayType = ObstructionType.LeftBlocked;
                                     else
                                         threeWayType = ObstructionType.RightBlocked;
@@ -117,11 +117,11 @@ namespace Papyrus
                                     threeWayType = ObstructionType.TopBlocked;
                                 }
                             }
-                            else if (Hitbox.Bottom >= i * 100 + 100)
+                            else if (Hitbox.Bottom >= i * PapyrusGame.CaseSize + PapyrusGame.CaseSize)
                             {
                                 if (check)
                                 {
-                                    if (Hitbox.Left <= j * 100)
+                                    if (Hitbox.Left <= j * PapyrusGame.CaseSize)
                                         threeWayType = ObstructionType.LeftBlocked;
                                     else
                                         threeWayType = ObstructionType.RightBlocked;
@@ -146,11 +146,11 @@ namespace Papyrus
                                 }
                             }
 
-                            if (Hitbox.Left <= j * 100)
+                            if (Hitbox.Left <= j * PapyrusGame.CaseSize)
                             {
                                 if (check)
                                 {
-                                    if (Hitbox.Top <= i * 100)
+                                    if (Hitbox.Top <= i * PapyrusGame.CaseSize)
                                         threeWayType = ObstructionType.TopBlocked;
                                     else
                                         threeWayType = ObstructionType.BottomBlocked;
@@ -164,7 +164,7 @@ namespace Papyrus
                             {
                                 if (check)
                                 {
-                                    if (Hitbox.Top <= i * 100)
+                                    if (Hitbox.Top <= i * PapyrusGame.CaseSize)
                                         threeWayType = ObstructionType.TopBlocked;
                                     else
                                         threeWayType = ObstructionType.BottomBlocked;

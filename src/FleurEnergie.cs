@@ -58,8 +58,8 @@ namespace Papyrus
 				if ( _modeAscenseur )
 					return base.Position;
 				else
-					return new Vector2( Case.X * 100 + 50 - Texture.Width / 2,
-					                   ( ( Case.Y + 1 ) * 100 ) - Texture.Height );
+					return new Vector2( Case.X * PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf - Texture.Width / 2,
+					                   ( ( Case.Y + 1 ) * PapyrusGame.CaseSize ) - Texture.Height );
 			}
 		}
 

@@ -113,7 +113,7 @@ namespace Papyrus
 					// Cell coordinates are scaled by 100 to get pixels; the offset aims at the
 					// middle of the cell, one and a half cells up, so cell (3, 4) gives (350,
 					// 250).
-					m_bulle.Destination = PouvoirCase.ToVector2().Add(0.5f, -1.5f) * 100f;
+					m_bulle.Destination = PouvoirCase.ToVector2().Add(0.5f, -1.5f) * PapyrusGame.CaseSize;
 
 					AudioManager.PlaySoundCollection("pouvoir_note");
 				}

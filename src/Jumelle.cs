@@ -31,7 +31,7 @@ namespace Papyrus
             {
                 // Grid cell of the feet: the hitbox center X and 10 px above the bottom, both
                 // divided by 100.
-                return new Point(Hitbox.Center.X/100, (Hitbox.Bottom - 10)/100);
+                return new Point(Hitbox.Center.X/PapyrusGame.CaseSize, (Hitbox.Bottom - 10)/PapyrusGame.CaseSize);
             }
         }
 

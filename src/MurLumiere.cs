@@ -30,7 +30,7 @@ namespace Papyrus
         public override Vector2 Position
         {
             // Case is a cell coordinate; one cell is 100 px, so Case (2, 3) gives (200, 300).
-            get { return Case.ToVector2() * 100; }
+            get { return Case.ToVector2() * PapyrusGame.CaseSize; }
         }
 
         [XmlIgnore]
@@ -42,8 +42,8 @@ namespace Papyrus
                              {
                                  X = (int) Position.X,
                                  Y = (int) Position.Y,
-                                 Width = 100,
-                                 Height = Active ? Longueur * 100 : 0
+                                 Width = PapyrusGame.CaseSize,
+                                 Height = Active ? Longueur * PapyrusGame.CaseSize : 0
                              };
             }
         }
@@ -85,12 +85,12 @@ namespace Papyrus
             _srcPosY = _srcPosY.Transition(Texture.Height, SrcPosYSpeed, gameTime);
             // Wraps the scroll offset back so a source window of Longueur*100 px always fits
             // inside the texture; with a 1000 px texture and Longueur 3, it wraps once past 700.
-            if (_srcPosY > Texture.Height - Longueur*100)
-                _srcPosY -= Texture.Height - Longueur*100;
+            if (_srcPosY > Texture.Height - Longueur*PapyrusGame.CaseSize)
+                _srcPosY -= Texture.Height - Longueur*PapyrusGame.CaseSize;
             // Second offset is updated and wrapped like the first but is never read in Draw.
             _srcPlusPosY = _srcPlusPosY.Transition(Texture.Height, SrcPlusPosYSpeed, gameTime);
-            if (_srcPlusPosY > Texture.Height - Longueur*100)
-                _srcPlusPosY -= Texture.Height - Longueur*100;
+            if (_srcPlusPosY > Texture.Height - Longueur*PapyrusGame.CaseSize)
+                _srcPlusPosY -= Texture.Height - Longueur*PapyrusGame.CaseSize;
             base.Update(gameTime);
             _flow.Update(gameTime);
         }
@@ -112,7 +112,7 @@ namespace Papyrus
         {
             // When the offset is under the wall height, the window runs past the bottom of the
             // texture and the strip is drawn in two pieces to loop the scroll.
-            bool isDecal = _srcPosY < Longueur*100;
+            bool isDecal = _srcPosY < Longueur*PapyrusGame.CaseSize;
 
             _drawPosition.X = Position.X;
             _drawPosition.Y = Position.Y;
@@ -123,7 +123,7 @@ namespace Papyrus
             _drawSource.Width = Texture.Width;
             // With offset 120 and Longueur 3, the first piece is 120 px tall and the second, from
             // the texture top, fills the remaining 180 px.
-            _drawSource.Height = isDecal ? (int) _srcPosY : Longueur*100;
+            _drawSource.Height = isDecal ? (int) _srcPosY : Longueur*PapyrusGame.CaseSize;
             spriteBatch.Draw(Texture, _drawPosition, _drawSource, Color.White*Opacity);
 
             if (isDecal)
@@ -133,7 +133,7 @@ namespace Papyrus
                 _drawSource.X = 0;
                 _drawSource.Y = 0;
                 _drawSource.Width = Texture.Width;
-                _drawSource.Height = (int) (Longueur*100 - _srcPosY);
+                _drawSource.Height = (int) (Longueur*PapyrusGame.CaseSize - _srcPosY);
                 spriteBatch.Draw(Texture, _drawPosition, _drawSource, Color.White*Opacity);
             }
 
@@ -145,7 +145,7 @@ namespace Papyrus
             spriteBatch.Draw(_textureJauge, _drawPosition, Color.White);
             spriteBatch.Draw(_textureJaugeGlow, _drawPosition, Color.White*Opacity);
             // Flow animation is anchored to the bottom of the wall, 99 px to its left.
-            _flow.Position = new Vector2(Position.X - 99, Position.Y + Longueur*100 - _flow.RectangleSource.Height);
+            _flow.Position = new Vector2(Position.X - 99, Position.Y + Longueur*PapyrusGame.CaseSize - _flow.RectangleSource.Height);
             _flow.Opacity = Opacity;
             _flow.Draw(spriteBatch);
         }

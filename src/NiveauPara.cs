@@ -49,8 +49,8 @@ namespace Papyrus
                 // Each cell of the structure is 100 units, so a grid 40 cells wide and 12 high
                 // gives a 4000 by 1200 level. Rows are assumed equally long, and an empty grid
                 // throws here.
-                size.X = Structure.Cases[0].Length * 100;
-                size.Y = Structure.Cases.Length * 100;
+                size.X = Structure.Cases[0].Length * PapyrusGame.CaseSize;
+                size.Y = Structure.Cases.Length * PapyrusGame.CaseSize;
 
                 return size;
             }

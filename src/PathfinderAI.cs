@@ -28,7 +28,7 @@ namespace Papyrus
         {
             _cases = cases;
             // Rows covered by the AI's body above and including its feet cell: 451 gives 5.
-            _hauteur = (ai.Hitbox.Height + 99)/100;
+            _hauteur = (ai.Hitbox.Height + PapyrusGame.CaseSize - 1)/PapyrusGame.CaseSize;
         }
 
         public bool IsReady { get; private set; }

@@ -74,7 +74,7 @@ namespace Papyrus
                 switch (Orientation)
                 {
                     case Orientation.Right:
-                        retour.X = Hitbox.Right - (Taille * 2 + 1) * 100;
+                        retour.X = Hitbox.Right - (Taille * 2 + 1) * PapyrusGame.CaseSize;
                         retour.Y = Hitbox.Y;
                         break;
 
@@ -103,17 +103,17 @@ namespace Papyrus
                     case Orientation.Right:
                         // The tip is offset from the cell by the current extension, so the plate
                         // follows the pillar every frame while it moves.
-                        retour.X = (int)(Position.X + 50 - _masqueDalle.X / 2 + _transitionLongueur);
+                        retour.X = (int)(Position.X + PapyrusGame.CaseWidthHalf - _masqueDalle.X / 2 + _transitionLongueur);
                         retour.Y = (int)Position.Y - _masqueDalle.Y;
                         break;
 
                     case Orientation.Left:
-                        retour.X = (int)(Position.X + 50 - _masqueDalle.X / 2 - _transitionLongueur);
+                        retour.X = (int)(Position.X + PapyrusGame.CaseWidthHalf - _masqueDalle.X / 2 - _transitionLongueur);
                         retour.Y = (int)Position.Y - _masqueDalle.Y;
                         break;
 
                     case Orientation.Up:
-                        retour.X = (int)Position.X + 50 - _masqueDalle.X / 2;
+                        retour.X = (int)Position.X + PapyrusGame.CaseWidthHalf - _masqueDalle.X / 2;
                         retour.Y = (int)(Position.Y - _transitionLongueur) - _masqueDalle.Y;
                         break;
                 }
@@ -129,17 +129,17 @@ namespace Papyrus
                 switch (Orientation)
                 {
                     case Orientation.Right:
-                        retour.X = (int)(Position.X + 50 - _masqueFleur.X / 2 + _transitionLongueur);
+                        retour.X = (int)(Position.X + PapyrusGame.CaseWidthHalf - _masqueFleur.X / 2 + _transitionLongueur);
                         retour.Y = (int)Position.Y - _masqueFleur.Y;
                         break;
 
                     case Orientation.Left:
-                        retour.X = (int)(Position.X + 50 - _masqueFleur.X / 2 - _transitionLongueur);
+                        retour.X = (int)(Position.X + PapyrusGame.CaseWidthHalf - _masqueFleur.X / 2 - _transitionLongueur);
                         retour.Y = (int)Position.Y - _masqueFleur.Y;
                         break;
 
                     case Orientation.Up:
-                        retour.X = (int)(Position.X + 50 - _masqueFleur.X / 2);
+                        retour.X = (int)(Position.X + PapyrusGame.CaseWidthHalf - _masqueFleur.X / 2);
                         retour.Y = (int)(Position.Y - _transitionLongueur) - _masqueFleur.Y;
                         break;
                 }
@@ -154,7 +154,7 @@ namespace Papyrus
         {
             get
             {
-                return Longueur * 100;
+                return Longueur * PapyrusGame.CaseSize;
             }
         }
 
@@ -162,7 +162,7 @@ namespace Papyrus
         {
             get
             {
-                return Case.ToVector2() * 100;
+                return Case.ToVector2() * PapyrusGame.CaseSize;
             }
         }
 
@@ -194,7 +194,7 @@ namespace Papyrus
                 }
 
                 // When rotated about its right edge, the Right sprite keeps covering its own cell.
-                return new Vector2(100, 0);
+                return new Vector2(PapyrusGame.CaseSize, 0);
             }
         }
 
@@ -213,26 +213,26 @@ namespace Papyrus
                 switch (Orientation)
                 {
                     case Orientation.Right:
-                        retour.X = (int)Position.X - Taille * 100;
+                        retour.X = (int)Position.X - Taille * PapyrusGame.CaseSize;
                         retour.Y = (int)Position.Y;
-                        retour.Width = (2 * Taille + 1) * 100 + (int)_transitionLongueur;
-                        retour.Height = 100;
+                        retour.Width = (2 * Taille + 1) * PapyrusGame.CaseSize + (int)_transitionLongueur;
+                        retour.Height = PapyrusGame.CaseSize;
                         break;
 
                     case Orientation.Left:
-                        retour.X = (int)(Position.X - _transitionLongueur) - Taille * 100;
+                        retour.X = (int)(Position.X - _transitionLongueur) - Taille * PapyrusGame.CaseSize;
                         retour.Y = (int)Position.Y;
-                        retour.Width = (2 * Taille + 1) * 100 + (int)_transitionLongueur;
-                        retour.Height = 100;
+                        retour.Width = (2 * Taille + 1) * PapyrusGame.CaseSize + (int)_transitionLongueur;
+                        retour.Height = PapyrusGame.CaseSize;
                         break;
 
                     case Orientation.Up:
-                        retour.X = (int)Position.X - Taille * 100;
+                        retour.X = (int)Position.X - Taille * PapyrusGame.CaseSize;
                         retour.Y = (int)(Position.Y - _transitionLongueur);
-                        retour.Width = (2 * Taille + 1) * 100;
+                        retour.Width = (2 * Taille + 1) * PapyrusGame.CaseSize;
                         // The extra pixel keeps the rectangle one pixel past the bottom of the
                         // cell.
-                        retour.Height = 100 + (int)_transitionLongueur + 1;
+                        retour.Height = PapyrusGame.CaseSize + (int)_transitionLongueur + 1;
                         break;
                 }
                 return retour;
@@ -479,12 +479,12 @@ namespace Papyrus
             switch (Orientation)
             {
                 case Orientation.Right:
-                    sizePilier.Width -= Taille * 2 * 100 + 50;
+                    sizePilier.Width -= Taille * 2 * PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf;
                     break;
 
                 case Orientation.Left:
-                    sizePilier.X += Taille * 2 * 100 + 50;
-                    sizePilier.Width -= Taille * 2 * 100 + 50;
+                    sizePilier.X += Taille * 2 * PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf;
+                    sizePilier.Width -= Taille * 2 * PapyrusGame.CaseSize + PapyrusGame.CaseWidthHalf;
                     break;
 
                 case Orientation.Up:
@@ -540,11 +540,11 @@ namespace Papyrus
 
                 for (i = 1; i < Taille * 2; i++)
                 {
-                    _drawPosition = PosBase + new Vector2(i * 100, 0);
+                    _drawPosition = PosBase + new Vector2(i * PapyrusGame.CaseSize, 0);
                     spriteBatch.Draw(_textureBase[2], _drawPosition, Color.White);
                 }
 
-                _drawPosition = PosBase + new Vector2(Taille * 2 * 100, 0);
+                _drawPosition = PosBase + new Vector2(Taille * 2 * PapyrusGame.CaseSize, 0);
                 spriteBatch.Draw(_textureBase[3], _drawPosition, Color.White);
             }
             

@@ -44,8 +44,8 @@ namespace Papyrus
             for (int n = 0; n <= nbPas; n++)
             {
                 Vector2 point = origine + rayon*(n/(float)nbPas);
-                int i = (int)(point.Y/100);
-                int j = (int)(point.X/100);
+                int i = (int)(point.Y/PapyrusGame.CaseSize);
+                int j = (int)(point.X/PapyrusGame.CaseSize);
                 if (point.Y >= 0 && point.X >= 0 && i < cases.Length && j < cases[i].Length &&
                     _ai.ConditionCollisionPara(cases, i, j))
                     return true;

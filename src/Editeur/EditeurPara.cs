@@ -290,7 +290,7 @@ namespace Papyrus.Editeur
 			int[] p = this.PosOrigineSelection();
 			// Checkpoints use 100 units per cell. For example, the cell at column 3, row 2 becomes
 			// (300, 200). The list is replaced, so a level keeps only one checkpoint.
-			EditLevel.Checkpoints = new List<Glyph.Checkpoint>() { new Glyph.Checkpoint(100 * p[0], 100 * p[1], 0) };
+			EditLevel.Checkpoints = new List<Glyph.Checkpoint>() { new Glyph.Checkpoint(PapyrusGame.CaseSize * p[0], PapyrusGame.CaseSize * p[1], 0) };
 			IsSaved = false;
 		}
 		private void copierToolStripMenuItem_Click(object sender, EventArgs e)
